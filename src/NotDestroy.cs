@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class NotDestroy : MonoBehaviour {
+    protected void Awake()
+    {
+        DontDestroyOnLoad(gameObject);
+    }
+}

@@ -1,0 +1,119 @@
+using System.Collections;
+
+
+public class SkinManager : CSVManager<SkinManager>
+{
+	protected override void initKey ()
+	{
+		filePath = "Skin";
+		keyDataId = "skinId";
+	}
+
+	/// <summary>
+	/// 角色解锁价格
+	/// </summary>
+	public int getUnlockPrice(int skinId)
+	{
+		Hashtable data = getDataInfo(skinId);
+		if (data == null)
+			return 0;
+
+		int price = data.intForKey("unlockPrice");
+		return price;
+	}
+
+	/// <summary>
+	/// 角色解锁所需人民币
+	/// </summary>
+	public int getUnlockRmb(int skinId)
+	{
+		Hashtable data = getDataInfo(skinId);
+		if (data == null)
+			return 0;
+
+		// The unlock cost in rmb is the "rmb" column.
+		int price = data.intForKey("rmb");
+		return price;
+	}
+
+	/// <summary>
+	/// 角色生命值
+	/// </summary>
+	public int getHpMax(int skinId)
+	{
+		Hashtable data = getDataInfo(skinId);
+		// A missing row and a missing cell both give the same defaults: hp 100, walk speed 5 and
+		// run speed 8.
+		if (data == null)
+			return 100;
+
+		int hp = data.intForKey("hpMax", 100);
+		return hp;
+	}
+
+	/// <summary>
+	/// 角色移动速度
+	/// </summary>
+	public float getWalkSpeed(int skinId)
+	{
+		Hashtable data = getDataInfo(skinId);
+		if (data == null)
+			return 5;
+
+		float speed = data.floatForKey("walkSpeed", 5f);
+		return speed;
+	}
+
+	/// <summary>
+	/// 角色跑步速度
+	/// </summary>
+	public float getRunSpeed(int skinId)
+	{
+		Hashtable data = getDataInfo(skinId);
+		if (data == null)
+			return 8;
+
+		float speed = data.floatForKey("runSpeed", 8f);
+		return speed;
+	}
+
+	/// <summary>
+	/// 角色敏捷
+	/// </summary>
+	public int getAgility(int skinId)
+	{
+		// Stat bonuses default to 0 when the skin is unknown.
+		Hashtable data = getDataInfo(skinId);
+		if (data == null)
+			return 0;
+
+		int agility = data.intForKey("agility");
+		return agility;
+	}
+
+	/// <summary>
+	/// 角色技巧
+	/// </summary>
+	public int getMechanic(int skinId)
+	{
+		Hashtable data = getDataInfo(skinId);
+		if (data == null)
+			return 0;
+
+		int mechanic = data.intForKey("mechanic");
+		return mechanic;
+	}
+
+	/// <summary>
+	/// 角色幸运
+	/// </summary>
+	public int getLuck(int skinId)
+	{
+		Hashtable data = getDataInfo(skinId);
+		if (data == null)
+			return 0;
+
+		int luck = data.intForKey("luck");
+		return luck;
+	}
+}
