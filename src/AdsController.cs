@@ -46,7 +46,7 @@ public class AdsController : MonoBehaviour {
 		current = null;
 	}
 
-	public void playAds(kRewardType type, AdsCallback success, AdsCallback failure) {
+	public void playAds(kRewardType type, AdsCallback success, AdsCallback failure = null) {
 		successCallback = success;
 		failureCallback = failure;
 
@@ -125,7 +125,7 @@ public class AdsController : MonoBehaviour {
 
 	//MARK: OneWay
 	private void initOneWay() {
-		if(PublishController.getPublisher() == kPublisher.iosSdk) {
+		if(PublishController.getPublisher() == kPublisher.iOSAppStore) {
 			return;
 		}
 		OneWayAdsBridge_init("YOUR_ONEWAY_APP_ID");

@@ -174,7 +174,7 @@ public class Character : Player {
 			circle.transform.position = transform.position;
 			// A short area blast around the hero clears the nearby enemies it reaches when the
 			// revive happens.
-			circle.targetMask |= kSkillTargetMask.enemy;
+			circle.targetMask |= Skill.TargetBit.enemy;
 			circle.damage = 100000;
 			circle.range = 10f;
 			circle.effectName = "SupplyExplodeEffect";

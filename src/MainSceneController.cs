@@ -203,6 +203,7 @@ public class MainSceneController : MonoBehaviour
         while (isGaming)
         {
             System.TimeSpan ts = new System.TimeSpan(0, 0, gameTime);
+            timeLabel.text = string.Format("{0:d2}:{1:d2}", (int)ts.TotalMinutes, ts.Seconds);
 
             yield return new WaitForSeconds(1f);
 
@@ -353,6 +354,7 @@ public class MainSceneController : MonoBehaviour
     public void addScore(int deltaScore)
     {
         score += deltaScore;
+        scoreLabel.text = score.ToString();
         // Every scoring call counts as a kill and extends the combo.
         totalKill++;
         combo++;

@@ -173,6 +173,7 @@ public class SkinSceneController : MonoBehaviour
                     // Refreshes only when the result is for the skin still shown; results for
                     // other skins are ignored here.
                     if (productId == detailProductId) {
+                        detailItem.unlockByIap();
                         refreshSkinDetail(detailItem);
                     }
                 }

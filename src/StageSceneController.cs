@@ -233,6 +233,7 @@ public class StageSceneController : MonoBehaviour
 					string stageProductId = IapController.getProductId(detailItem.info.stageId.ToString());
 					if (productId == stageProductId)
 					{
+						detailItem.unlockByIap ();
 						refreshStageDetail (detailItem);
 					}
 				}

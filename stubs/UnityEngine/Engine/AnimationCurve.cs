@@ -1,0 +1,74 @@
+// Stand-in for UnityEngine.AnimationCurve and Keyframe: Hermite curve through keys with tangents, clamped outside them.
+using System;
+
+namespace UnityEngine {
+
+	[Serializable]
+	public struct Keyframe {
+		public float time;
+		public float value;
+		public float inTangent;
+		public float outTangent;
+
+		public Keyframe(float time, float value) : this(time, value, 0f, 0f) {
+		}
+
+		public Keyframe(float time, float value, float inTangent, float outTangent) {
+			this.time = time;
+			this.value = value;
+			this.inTangent = inTangent;
+			this.outTangent = outTangent;
+		}
+	}
+
+	[Serializable]
+	public class AnimationCurve {
+		// Sorted by time.
+		public Keyframe[] keys;
+
+		public AnimationCurve() : this(new Keyframe[0]) {
+		}
+
+		public AnimationCurve(params Keyframe[] keys) {
+			this.keys = keys ?? new Keyframe[0];
+			Array.Sort(this.keys, (a, b) => a.time.CompareTo(b.time));
+		}
+
+		public int length {
+			get { return keys.Length; }
+		}
+
+		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd) {
+			float slope = timeEnd == timeStart ? 0f : (valueEnd - valueStart) / (timeEnd - timeStart);
+			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, slope), new Keyframe(timeEnd, valueEnd, slope, 0f));
+		}
+
+		public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd) {
+			return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
+		}
+
+		// No keys give 0; before the first key and after the last the end values hold.
+		public float Evaluate(float time) {
+			if (keys.Length == 0) {
+				return 0f;
+			}
+			if (time <= keys[0].time) {
+				return keys[0].value;
+			}
+			for (int i = 1; i < keys.Length; i++) {
+				Keyframe a = keys[i - 1], b = keys[i];
+				if (time > b.time) {
+					continue;
+				}
+				float dt = b.time - a.time;
+				if (dt <= 0f) {
+					return b.value;
+				}
+				float t = (time - a.time) / dt, t2 = t * t, t3 = t2 * t;
+				return (2f * t3 - 3f * t2 + 1f) * a.value + (t3 - 2f * t2 + t) * dt * a.outTangent
+					+ (-2f * t3 + 3f * t2) * b.value + (t3 - t2) * dt * b.inTangent;
+			}
+			return keys[keys.Length - 1].value;
+		}
+	}
+}

@@ -1,0 +1,23 @@
+// Stand-in for NGUI's UIEventListener: turns the OnClick message that UICamera sends to an object into a delegate call.
+using UnityEngine;
+
+public class UIEventListener : MonoBehaviour {
+
+	public delegate void VoidDelegate(GameObject go);
+
+	public VoidDelegate onClick;
+
+	void OnClick() {
+		if (onClick != null) {
+			onClick(gameObject);
+		}
+	}
+
+	public static UIEventListener Get(GameObject go) {
+		UIEventListener listener = go.GetComponent<UIEventListener>();
+		if (listener == null) {
+			listener = go.AddComponent<UIEventListener>();
+		}
+		return listener;
+	}
+}
