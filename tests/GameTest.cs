@@ -10,6 +10,7 @@ using Xunit;
 public abstract class GameTest
 {
 	protected string dir;
+	protected StringWriter log;
 
 	protected void Boot(RuntimePlatform platform = RuntimePlatform.Android, string folder = null, SystemLanguage language = SystemLanguage.English)
 	{
@@ -19,6 +20,8 @@ public abstract class GameTest
 		Engine.systemLanguage = language;
 		Engine.randomSeed = 7;
 		Engine.billingPaid = false;
+		log = new StringWriter();
+		Console.SetError(log);
 		Game.Boot();
 	}
 

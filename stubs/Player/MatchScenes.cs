@@ -358,10 +358,10 @@ namespace PlayerHost
 				p.timeLabel = Build.Label(p.gameObject, "timeLabel", "", -150, 80);
 				p.killLabel = Build.Label(p.gameObject, "killLabel", "", 0, 80);
 				p.levelLabel = Build.Label(p.gameObject, "levelLabel", "", 150, 80);
-				p.retryBtn = Build.Button(p.gameObject, "retryBtn", null, -150, -150);
-				p.menuBtn = Build.Button(p.gameObject, "menuBtn", null, 150, -150);
-				p.adCoinBtn = Build.Button(p.gameObject, "adCoinBtn", null, -150, -250);
-				p.adReviveBtn = Build.Button(p.gameObject, "adReviveBtn", null, 150, -250);
+				p.retryBtn = Build.Button(p.gameObject, "retryBtn", "Retry", -150, -150);
+				p.menuBtn = Build.Button(p.gameObject, "menuBtn", "Menu", 150, -150);
+				p.adCoinBtn = Build.Button(p.gameObject, "adCoinBtn", "+200 (ad)", -150, -250);
+				p.adReviveBtn = Build.Button(p.gameObject, "adReviveBtn", "Revive (ad)", 150, -250);
 			});
 			panel<VictoryPanel>("VictoryPanel", p => {
 				var go = p.gameObject;
@@ -378,13 +378,13 @@ namespace PlayerHost
 					item.completeSp = Build.Sprite(item.gameObject, "completeSp", "challenge_complete");
 					item.levelLabel = Build.Label(item.gameObject, "levelLabel", "", 0, -40);
 				}
-				p.nextBtn = Build.Button(go, "nextBtn", null, 200, -250);
-				p.menuBtn = Build.Button(go, "menuBtn", null, -200, -250);
-				p.shareBtn = Build.Button(go, "shareBtn", null, 0, -250);
+				p.nextBtn = Build.Button(go, "nextBtn", "Next", 200, -250);
+				p.menuBtn = Build.Button(go, "menuBtn", "Menu", -200, -250);
+				p.shareBtn = Build.Button(go, "shareBtn", "Share", 0, -250);
 			});
 			panel<RevivePanel>("RevivePanel", p => {
-				p.adBtn = Build.Button(p.gameObject, "adBtn", null, 100, -100);
-				p.cancelBtn = Build.Button(p.gameObject, "cancelBtn", null, -100, -100);
+				p.adBtn = Build.Button(p.gameObject, "adBtn", "Revive (ad)", 100, -100);
+				p.cancelBtn = Build.Button(p.gameObject, "cancelBtn", "No", -100, -100);
 			});
 			panel<PlayerNameBoard>("PlayerNameBoard", p => { });
 			Build.Prefab("UI/GeneratorProgress", () => {
@@ -399,11 +399,17 @@ namespace PlayerHost
 				p.icon.width = 64;
 				p.icon.height = 64;
 			});
-			foreach (var tip in new[] { "JoyStick", "Generator", "Enemy", "Supply", "Door" }) {
-				string key = "guide_" + tip.ToLowerInvariant();
-				panel<GuidePanel>("GuidePanel_" + tip, p => {
-					Build.Label(p.gameObject, "tipLabel", key, 0, 60);
-					p.okBtn = Build.Button(p.gameObject, "okBtn", null, 0, -150);
+			var tips = new Dictionary<string, string> {
+				{ "JoyStick", "Drag anywhere to walk; hold the run button to sprint." },
+				{ "Generator", "Stay near a generator to repair it." },
+				{ "Enemy", "Enemies are coming! Keep away from them." },
+				{ "Supply", "Walk onto a supply to use it." },
+				{ "Door", "The door is open: walk through it." },
+			};
+			foreach (var tip in tips) {
+				panel<GuidePanel>("GuidePanel_" + tip.Key, p => {
+					Build.Label(p.gameObject, "tipLabel", tip.Value, 0, 60);
+					p.okBtn = Build.Button(p.gameObject, "okBtn", "OK", 0, -150);
 				});
 			}
 			panel<ShareMenu>("ShareMenu", p => {
@@ -417,9 +423,9 @@ namespace PlayerHost
 				p.comboLabel = Build.Label(go, "comboLabel", "", 200, -120);
 				p.levelLabel = Build.Label(go, "levelLabel", "", 0, -60);
 				p.notCaptureNode = Build.Child(go, "notCaptureNode");
-				p.wechatSessionBtn = Build.Button(p.notCaptureNode, "wechatSessionBtn", null, -200, -250);
-				p.wechatTimelineBtn = Build.Button(p.notCaptureNode, "wechatTimelineBtn", null, 0, -250);
-				p.facebookBtn = Build.Button(p.notCaptureNode, "facebookBtn", null, 200, -250);
+				p.wechatSessionBtn = Build.Button(p.notCaptureNode, "wechatSessionBtn", "WeChat", -200, -250);
+				p.wechatTimelineBtn = Build.Button(p.notCaptureNode, "wechatTimelineBtn", "Moments", 0, -250);
+				p.facebookBtn = Build.Button(p.notCaptureNode, "facebookBtn", "Facebook", 200, -250);
 			});
 		}
 

@@ -127,7 +127,7 @@ namespace PlayerHost
 			app.AddComponent<HeroSDKController>();
 			app.AddComponent<HttpManager>();
 			app.AddComponent<ImageLoader>();
-			app.AddComponent<Guider>();
+			app.AddComponent<Guider>().flag = new Guider.GuideFlag();
 			app.AddComponent<PublishController>();
 		}
 

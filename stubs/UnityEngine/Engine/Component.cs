@@ -12,6 +12,7 @@ namespace UnityEngine
 		// Life cycle state kept by Engine.
 		[NonSerialized] internal bool awoken, enabledCalled, started, startQueued;
 		[NonSerialized] internal Engine.Hooks hooks;
+		[NonSerialized] internal Action updateFn, lateFn;
 
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return (object)go == null ? null : go.tr; } }

@@ -320,7 +320,18 @@ namespace UnityEngine
 			foreach (Component c in tickers.ToArray()) {
 				if (c.destroyed || !c.started || !c.IsEnabledSelf || !c.go.activeInHierarchy) continue;
 				MethodInfo m = late ? c.hooks.lateUpdate : c.hooks.update;
-				if (m != null) Call(c, m, null);
+				if (m == null) continue;
+				Action a = late ? c.lateFn : c.updateFn;
+				if (a == null) {
+					a = (Action)Delegate.CreateDelegate(typeof(Action), c, m);
+					if (late) c.lateFn = a;
+					else c.updateFn = a;
+				}
+				try {
+					a();
+				} catch (Exception e) {
+					Debug.LogException(e);
+				}
 			}
 		}
 

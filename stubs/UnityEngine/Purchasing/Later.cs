@@ -20,6 +20,7 @@ namespace UnityEngine.Purchasing {
 			if (!hooked) {
 				hooked = true;
 				Engine.AddFrameHook(RunDue);
+				Engine.AddResetHook(queue.Clear);
 			}
 			queue.Add(new Pending { dueAfter = hookCount + frames, action = action });
 		}

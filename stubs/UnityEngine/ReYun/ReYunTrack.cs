@@ -11,6 +11,10 @@ public class ReYunTrack {
 
 	public static List<string> calls = new List<string>();
 
+	static ReYunTrack() {
+		Engine.AddResetHook(calls.Clear);
+	}
+
 	public static ReYunTrack Instance {
 		get {
 			if (instance == null) {

@@ -15,6 +15,10 @@ namespace Together {
 		private static bool adReady;
 		private static bool loading;
 
+		static TGSDK() {
+			Engine.AddResetHook(() => initialized = adReady = loading = false);
+		}
+
 		public static void Initialize(string appId) {
 			Debug.Log("TGSDK.Initialize(" + appId + ")");
 			initialized = true;
