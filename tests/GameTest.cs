@@ -11,6 +11,7 @@ public abstract class GameTest
 {
 	protected string dir;
 	protected StringWriter log;
+	protected StringWriter output;
 
 	protected void Boot(RuntimePlatform platform = RuntimePlatform.Android, string folder = null, SystemLanguage language = SystemLanguage.English)
 	{
@@ -22,6 +23,8 @@ public abstract class GameTest
 		Engine.billingPaid = false;
 		log = new StringWriter();
 		Console.SetError(log);
+		output = new StringWriter();
+		Console.SetOut(output);
 		Game.Boot();
 	}
 

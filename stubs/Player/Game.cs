@@ -250,7 +250,8 @@ namespace PlayerHost
 				sb.AppendLine(string.Format("music: {0}{1}{2}", audio.musicPlayer.clip.name,
 					audio.musicPlayer.isPlaying ? string.Empty : " (stopped)", audio.musicPlayer.mute ? " (muted)" : string.Empty));
 			}
-			var labels = objs.SelectMany(go => go.GetComponents<UILabel>()).Where(l => l.enabled && !string.IsNullOrEmpty(l.text)).ToList();
+			var labels = objs.SelectMany(go => go.GetComponents<UILabel>()).Where(l => l.enabled && !string.IsNullOrEmpty(l.text)
+				&& !(l.transform.parent != null && isButton(l.transform.parent.gameObject) && buttonText(l.transform.parent.gameObject) == l.text)).ToList();
 			var names = labels.GroupBy(l => l.name).Where(g => g.Count() > 1).Select(g => g.Key).ToHashSet();
 			foreach (var label in labels) {
 				var name = names.Contains(label.name) && label.transform.parent != null ? label.transform.parent.name + "/" + label.name : label.name;
@@ -265,6 +266,11 @@ namespace PlayerHost
 				return string.IsNullOrEmpty(text) ? go.name : string.Format("{0} \"{1}\"", go.name, text);
 			});
 			sb.AppendLine("buttons: " + string.Join(", ", buttons));
+			foreach (var center in objs.SelectMany(go => go.GetComponents<UICenterOnChild>())) {
+				var items = center.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf)
+					.Select(t => t.gameObject == center.centeredObject ? "[" + t.name + "]" : t.name);
+				sb.AppendLine("list: " + string.Join(", ", items));
+			}
 			var bars = objs.SelectMany(go => go.GetComponents<UIProgressBar>()).Select(b => string.Format("{0}={1:0.00}", b.name, b.value)).ToList();
 			if (bars.Count > 0) {
 				sb.AppendLine("bars: " + string.Join(", ", bars));
