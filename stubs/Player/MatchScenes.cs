@@ -264,15 +264,10 @@ namespace PlayerHost
 			return node<Selector>(AbortType.None, alive, new EnemyAI_Die());
 		}
 
-		static GameObject prefabRoot(string name, int layer = 0)
-		{
-			return Build.Root(name, layer);
-		}
-
 		static void skill<T>(string name, Action<GameObject> more = null) where T : Skill
 		{
 			Build.Prefab("Prefab/Skill/" + name, () => {
-				var go = prefabRoot(name);
+				var go = Build.Root(name);
 				go.AddComponent<T>();
 				if (more != null) {
 					more(go);
@@ -284,7 +279,7 @@ namespace PlayerHost
 		static void registerPrefabs()
 		{
 			Build.Prefab("Prefab/Enemy", () => {
-				var go = prefabRoot("Enemy", enemyLayer);
+				var go = Build.Root("Enemy", enemyLayer);
 				go.AddComponent<NavMeshAgent>().speed = 3.5f;
 				var body = go.AddComponent<CapsuleCollider>();
 				body.center = new Vector3(0, 1, 0);
@@ -296,7 +291,7 @@ namespace PlayerHost
 				return go;
 			});
 			Build.Prefab("Prefab/Supply", () => {
-				var go = prefabRoot("Supply");
+				var go = Build.Root("Supply");
 				go.AddComponent<Supply>();
 				var trigger = go.AddComponent<SphereCollider>();
 				trigger.isTrigger = true;
@@ -304,13 +299,13 @@ namespace PlayerHost
 				return go;
 			});
 			Build.Prefab("Prefab/SupplyRabbit", () => {
-				var go = prefabRoot("SupplyRabbit");
+				var go = Build.Root("SupplyRabbit");
 				go.AddComponent<NavMeshAgent>().speed = 4f;
 				go.AddComponent<SupplyRabbit>();
 				return go;
 			});
 			Build.Prefab("Prefab/MeteorRabbit", () => {
-				var go = prefabRoot("MeteorRabbit");
+				var go = Build.Root("MeteorRabbit");
 				go.AddComponent<MeteorRabbit>();
 				return go;
 			});
@@ -330,7 +325,7 @@ namespace PlayerHost
 			skill<Skill_Rain>("Skill_Rain");
 			skill<Skill_Bolt>("Skill_Bolt");
 			Build.Prefab("Prefab/Skill/LightingBolt", () => {
-				var go = prefabRoot("LightingBolt");
+				var go = Build.Root("LightingBolt");
 				var bolt = go.AddComponent<LightingBolt>();
 				bolt.line = go.AddComponent<LineRenderer>();
 				return go;
@@ -354,6 +349,7 @@ namespace PlayerHost
 		static void registerPanels()
 		{
 			panel<GameOverPanel>("GameOverPanel", p => {
+				Build.Label(p.gameObject, "titleLabel", "Game Over", 0, 280);
 				p.stageSp = Build.Sprite(p.gameObject, "stageSp", "", 0, 200);
 				p.timeLabel = Build.Label(p.gameObject, "timeLabel", "", -150, 80);
 				p.killLabel = Build.Label(p.gameObject, "killLabel", "", 0, 80);
@@ -365,6 +361,7 @@ namespace PlayerHost
 			});
 			panel<VictoryPanel>("VictoryPanel", p => {
 				var go = p.gameObject;
+				Build.Label(go, "titleLabel", "Victory!", 0, 280);
 				p.stageSp = Build.Sprite(go, "stageSp", "", 0, 220);
 				p.levelLabel = Build.Label(go, "levelLabel", "", 0, 150);
 				p.timeLabel = Build.Label(go, "timeLabel", "", -200, 80);
@@ -383,6 +380,7 @@ namespace PlayerHost
 				p.shareBtn = Build.Button(go, "shareBtn", "Share", 0, -250);
 			});
 			panel<RevivePanel>("RevivePanel", p => {
+				Build.Label(p.gameObject, "titleLabel", "Revive?", 0, 60);
 				p.adBtn = Build.Button(p.gameObject, "adBtn", "Revive (ad)", 100, -100);
 				p.cancelBtn = Build.Button(p.gameObject, "cancelBtn", "No", -100, -100);
 			});
@@ -398,6 +396,7 @@ namespace PlayerHost
 				p.icon = Build.Sprite(p.gameObject, "icon");
 				p.icon.width = 64;
 				p.icon.height = 64;
+				p.dirArrow = Build.Sprite(p.gameObject, "dirArrow", "arrow").gameObject;
 			});
 			var tips = new Dictionary<string, string> {
 				{ "JoyStick", "Drag anywhere to walk; hold the run button to sprint." },
@@ -436,7 +435,7 @@ namespace PlayerHost
 		static void registerArt(List<int> enemyTypes)
 		{
 			var effects = new List<string> {
-				"EnemyHitEffect", "HitEnemyEffect", "RocketExplodeEffect", "CometEffect", "FrozenEffect",
+				"EnemyHitEffect", "EnemyAttackEffect", "HitEnemyEffect", "RocketExplodeEffect", "CometEffect", "FrozenEffect",
 				"SupplyHpEffect", "SupplyExplodeEffect", "SupplyFrozenEffect", "SupplyShieldEffect",
 				"SupplyTorpedoEffect", "SupplyCoinEffect", "SupplyEnterEffect", "Bullet_400096"
 			};

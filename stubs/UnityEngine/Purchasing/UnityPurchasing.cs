@@ -148,14 +148,14 @@ namespace UnityEngine.Purchasing {
 				InitiatePurchase(collection.WithID(productId));
 			}
 
-			// The store answers on a later frame: declined unless the test switched billing to paid.
+			// The store answers half a second later: declined unless the test switched billing to paid.
 			public void InitiatePurchase(Product product) {
 				if (product == null) {
 					Debug.Log("UnityPurchasing: InitiatePurchase of an unknown or null product ignored");
 					return;
 				}
 				Debug.Log("UnityPurchasing: InitiatePurchase(" + product.definition.id + ")");
-				Later.Call(1, () => {
+				Later.Call(30, () => {
 					if (collection.WithID(product.definition.id) != product) {
 						Debug.Log("UnityPurchasing: OnPurchaseFailed(" + product.definition.id + ", ProductUnavailable)");
 						listener.OnPurchaseFailed(product, PurchaseFailureReason.ProductUnavailable);
