@@ -92,6 +92,7 @@ public class AudioPlayer : MonoBehaviour {
             return;
         }
         musicPlayer.Stop();
+        currentMusicName = null;
     }
 
     public void stopSound()

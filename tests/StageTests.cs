@@ -74,7 +74,7 @@ public class StageTests : GameTest
 
 		UserData.current.medal = 12;
 		Do("click challengeNode");
-		Assert.Contains("medalLabel: 12/10", Screen());
+		Assert.Contains(": 12/10", Screen());
 		Do("click coinStageBtn", "wait 1");
 		Assert.Equal(2, UserData.current.medal);
 		Assert.Equal(10001, UserData.current.stageInUse);

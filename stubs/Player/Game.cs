@@ -253,8 +253,17 @@ namespace PlayerHost
 			var labels = objs.SelectMany(go => go.GetComponents<UILabel>()).Where(l => l.enabled && !string.IsNullOrEmpty(l.text)
 				&& !(l.transform.parent != null && isButton(l.transform.parent.gameObject) && buttonText(l.transform.parent.gameObject) == l.text)).ToList();
 			var names = labels.GroupBy(l => l.name).Where(g => g.Count() > 1).Select(g => g.Key).ToHashSet();
+			var paths = labels.Where(l => l.transform.parent != null).GroupBy(l => l.transform.parent.name + "/" + l.name).Where(g => g.Count() > 1).Select(g => g.Key).ToHashSet();
 			foreach (var label in labels) {
-				var name = names.Contains(label.name) && label.transform.parent != null ? label.transform.parent.name + "/" + label.name : label.name;
+				var name = label.name;
+				var parent = label.transform.parent;
+				if (names.Contains(name) && parent != null) {
+					name = parent.name + "/" + name;
+					var button = parent.GetComponentsInChildren<Transform>().Select(t => t.gameObject).FirstOrDefault(b => b != label.gameObject && isButton(b) && buttonText(b) != null);
+					if (paths.Contains(name) && button != null) {
+						name += " [" + buttonText(button) + "]";
+					}
+				}
 				sb.AppendLine(string.Format("  {0}: {1}", name, label.text.Replace("\n", " ")));
 			}
 			var buttons = objs.Where(isButton).Select(go => {

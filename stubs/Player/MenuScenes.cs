@@ -415,7 +415,7 @@ namespace PlayerHost
 
 		static readonly string[] sounds = {
 			"MenuBgm", "GameBgm", "UpgradeGun", "ShieldHit", "HitEnemy", "Explode", "Heal", "PickCoin", "Fail",
-			"GeneratorOn", "EnemyAttackMelee", "SupplyAppear", "Victory",
+			"GeneratorOn", "EnemyAttackMelee", "SupplyAppear", "Victory", "Shield", "Torpedo", "UltimateExplosive", "UltimateFrozen",
 		};
 
 		static void registerArt()
