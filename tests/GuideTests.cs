@@ -29,6 +29,7 @@ public class GuideTests : GameTest
 		Do("click startGameBtn");
 		tip("JoyStick", 5);
 		var ctrl = MainSceneController.current;
+		// A death and retry stop the first run's tips: one of each shows from here.
 		ctrl.character.hurt(1000, null);
 		Assert.True(Game.RunUntil(() => Object.FindObjectOfType<GameOverPanel>() != null, 3));
 		Do("click retryBtn");
@@ -41,12 +42,12 @@ public class GuideTests : GameTest
 		tip("Enemy", 2.5f);
 		Assert.NotEmpty(ctrl.enemyNode.GetComponentsInChildren<Enemy>());
 		tip("Supply", 8.5f);
-		foreach (var g in ctrl.generators) {
+		foreach (var g in ctrl.generators) { // repaired
 			g.elapsed = g.duration;
 		}
 		tip("Door", 1);
-		ctrl.character.transform.position = ctrl.vp.transform.position;
-		Assert.True(Game.RunUntil(() => Object.FindObjectOfType<VictoryPanel>() != null, 1));
+		Do("stick 0 -100");
+		Assert.True(Game.RunUntil(() => Object.FindObjectOfType<VictoryPanel>() != null, 5));
 		Do("wait 0.5");
 		Assert.True(Guider.current.flag.completeGuide);
 

@@ -123,6 +123,7 @@ public class SupplyTests : GameTest
 		var e = enemy(0, 5);
 		Do("click Bomb", "wait 0.1");
 		Assert.Equal(9800, e.hp);
+		Assert.Equal(hero.transform.position, Object.FindObjectOfType<Skill_Circle>().transform.position);
 		Assert.Contains("cntLabel [Bomb]: 1", Screen());
 		Do("click Bomb", "wait 0.1");
 		Assert.Equal(9800, e.hp);
