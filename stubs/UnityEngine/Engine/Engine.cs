@@ -16,9 +16,6 @@ namespace UnityEngine
 		public static int? randomSeed;
 		public static bool billingPaid;
 		public static bool quitRequested;
-		public static List<string> openedUrls = new List<string>();
-		// Messages of Debug.LogError/LogException and of exceptions thrown by game code since the last Reset.
-		public static List<string> errors = new List<string>();
 
 		internal const double frameTime = 1.0 / 60.0;
 		internal static double time, unscaledTime;
@@ -175,8 +172,6 @@ namespace UnityEngine
 			keysDown.Clear();
 			keysPressed.Clear();
 			quitRequested = false;
-			openedUrls.Clear();
-			errors.Clear();
 			PlayerPrefs.Reload();
 			Random.Reseed(randomSeed);
 			foreach (Action hook in resetHooks.ToArray()) hook();

@@ -29,17 +29,11 @@ namespace UnityEngine
 		public static void LogWarning(object message) { Write("Warning: ", message); }
 		public static void LogWarning(object message, Object context) { Write("Warning: ", message); }
 		public static void LogWarningFormat(string format, params object[] args) { Write("Warning: ", string.Format(format, args)); }
-		public static void LogError(object message) { Error(message); }
-		public static void LogError(object message, Object context) { Error(message); }
-		public static void LogErrorFormat(string format, params object[] args) { Error(string.Format(format, args)); }
-		public static void LogException(Exception exception) { Error(exception); }
-		public static void LogException(Exception exception, Object context) { Error(exception); }
-
-		static void Error(object message)
-		{
-			lock (Engine.errors) Engine.errors.Add(message == null ? "Null" : message.ToString());
-			Write("Error: ", message);
-		}
+		public static void LogError(object message) { Write("Error: ", message); }
+		public static void LogError(object message, Object context) { Write("Error: ", message); }
+		public static void LogErrorFormat(string format, params object[] args) { Write("Error: ", string.Format(format, args)); }
+		public static void LogException(Exception exception) { Write("Error: ", exception); }
+		public static void LogException(Exception exception, Object context) { Write("Error: ", exception); }
 		static void Write(string prefix, object message)
 		{
 			Console.Error.WriteLine(prefix + (message == null ? "Null" : message.ToString()));
@@ -64,7 +58,6 @@ namespace UnityEngine
 		public static void Quit() { Engine.quitRequested = true; }
 		public static void OpenURL(string url)
 		{
-			Engine.openedUrls.Add(url);
 			Console.WriteLine("OpenURL: " + url);
 		}
 	}
