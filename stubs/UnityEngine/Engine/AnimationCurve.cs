@@ -43,10 +43,6 @@ namespace UnityEngine {
 			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, slope), new Keyframe(timeEnd, valueEnd, slope, 0f));
 		}
 
-		public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd) {
-			return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
-		}
-
 		// No keys give 0; before the first key and after the last the end values hold.
 		public float Evaluate(float time) {
 			if (keys.Length == 0) {

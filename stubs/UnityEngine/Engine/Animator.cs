@@ -65,21 +65,8 @@ namespace UnityEngine {
 			parameters[name] = value;
 		}
 
-		public bool GetBool(string name) {
-			object v;
-			return parameters.TryGetValue(name, out v) && v is bool && (bool)v;
-		}
-
 		public void SetFloat(string name, float value) {
 			parameters[name] = value;
-		}
-
-		public void SetInteger(string name, int value) {
-			parameters[name] = value;
-		}
-
-		public void SetTrigger(string name) {
-			parameters[name] = true;
 		}
 	}
 }

@@ -8,7 +8,6 @@ namespace UnityEngine {
 	public class AssetBundle : Object {
 		private string directory;
 		private string bundlePath;
-		private bool unloaded;
 
 		public static AssetBundle LoadFromFile(string path) {
 			if (!File.Exists(path)) {
@@ -23,7 +22,7 @@ namespace UnityEngine {
 		}
 
 		public T LoadAsset<T>(string name) where T : Object {
-			if (unloaded || !typeof(T).IsAssignableFrom(typeof(TextAsset))) {
+			if (!typeof(T).IsAssignableFrom(typeof(TextAsset))) {
 				return null;
 			}
 			string path = Path.Combine(directory, name);
@@ -32,18 +31,12 @@ namespace UnityEngine {
 
 		public Object[] LoadAllAssets() {
 			List<Object> assets = new List<Object>();
-			if (!unloaded) {
-				foreach (string path in Directory.GetFiles(directory)) {
-					if (Path.GetFullPath(path) != bundlePath) {
-						assets.Add(Read(path));
-					}
+			foreach (string path in Directory.GetFiles(directory)) {
+				if (Path.GetFullPath(path) != bundlePath) {
+					assets.Add(Read(path));
 				}
 			}
 			return assets.ToArray();
-		}
-
-		public void Unload(bool unloadAllLoadedObjects) {
-			unloaded = true;
 		}
 
 		private static TextAsset Read(string path) {

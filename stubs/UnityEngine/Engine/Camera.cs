@@ -27,10 +27,6 @@ namespace UnityEngine {
 			}
 		}
 
-		public static Camera[] allCameras {
-			get { return Enabled().ToArray(); }
-		}
-
 		private static List<Camera> Enabled() {
 			enabledCameras.RemoveAll(c => c == null || !c.isActiveAndEnabled);
 			return enabledCameras;

@@ -19,10 +19,6 @@ namespace UnityEngine {
 
 		private CollisionFlags flags;
 
-		public bool isGrounded {
-			get { return (flags & CollisionFlags.Below) != 0; }
-		}
-
 		// The capsule stays upright whatever the rotation, as Unity's.
 		internal override Bounds WorldBox(Vector3 position) {
 			Vector3 s = transform.lossyScale;

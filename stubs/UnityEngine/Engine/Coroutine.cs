@@ -73,7 +73,6 @@ namespace UnityEngine
 		public bool isDone { get { return m_Done; } }
 		public float progress { get; internal set; }
 		public bool allowSceneActivation { get; set; } = true;
-		public int priority { get; set; }
 		public event Action<AsyncOperation> completed;
 
 		internal void Complete()

@@ -5,20 +5,12 @@ namespace UnityEngine.AI {
 
 	public class NavMeshAgent : Behaviour {
 		public float speed = 3.5f;
-		public float angularSpeed = 120f;
-		public float acceleration = 8f;
 		public float stoppingDistance = 0f;
 
 		// Run-time state, not carried by Instantiate (as Unity).
 		private bool m_IsStopped;
 		private bool m_HasPath;
 		private Vector3 m_Destination;
-		private Vector3 m_Velocity;
-
-		public bool isStopped {
-			get { return m_IsStopped; }
-			set { m_IsStopped = value; }
-		}
 
 		public bool hasPath {
 			get { return m_HasPath; }
@@ -27,15 +19,6 @@ namespace UnityEngine.AI {
 		public Vector3 destination {
 			get { return m_Destination; }
 			set { SetDestination(value); }
-		}
-
-		public Vector3 velocity {
-			get { return m_Velocity; }
-			set { m_Velocity = value; }
-		}
-
-		public float remainingDistance {
-			get { return m_HasPath ? Flat(m_Destination - transform.position).magnitude : 0f; }
 		}
 
 		// As Unity, only an active and enabled agent takes a destination.
@@ -50,7 +33,6 @@ namespace UnityEngine.AI {
 
 		public void Stop() {
 			m_IsStopped = true;
-			m_Velocity = Vector3.zero;
 		}
 
 		public void Resume() {
@@ -59,7 +41,6 @@ namespace UnityEngine.AI {
 
 		public void ResetPath() {
 			m_HasPath = false;
-			m_Velocity = Vector3.zero;
 		}
 
 		private void OnDisable() {
@@ -80,10 +61,7 @@ namespace UnityEngine.AI {
 				float step = Mathf.Min(speed * Time.deltaTime, dist - stoppingDistance);
 				transform.position = pos + dir * step;
 				transform.rotation = Quaternion.LookRotation(dir);
-				m_Velocity = dir * speed;
 				dist -= step;
-			} else {
-				m_Velocity = Vector3.zero;
 			}
 			if (dist <= arrive) {
 				ResetPath();

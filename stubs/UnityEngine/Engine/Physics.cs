@@ -68,11 +68,6 @@ namespace UnityEngine {
 			set { m_Extents = value * 0.5f; }
 		}
 
-		public Vector3 extents {
-			get { return m_Extents; }
-			set { m_Extents = value; }
-		}
-
 		public Vector3 min {
 			get { return m_Center - m_Extents; }
 		}
@@ -93,11 +88,6 @@ namespace UnityEngine {
 		public bool Contains(Vector3 point) {
 			Vector3 a = min, b = max;
 			return point.x >= a.x && point.x <= b.x && point.y >= a.y && point.y <= b.y && point.z >= a.z && point.z <= b.z;
-		}
-
-		public bool Intersects(Bounds bounds) {
-			Vector3 a = min, b = max, c = bounds.min, d = bounds.max;
-			return a.x <= d.x && b.x >= c.x && a.y <= d.y && b.y >= c.y && a.z <= d.z && b.z >= c.z;
 		}
 
 		// Overlap with some volume in common (touching faces do not count).
@@ -162,7 +152,6 @@ namespace UnityEngine {
 	public static class Physics {
 		public const int IgnoreRaycastLayer = 1 << 2;
 		public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-		public const int AllLayers = ~0;
 
 		// Every collider ever constructed; destroyed ones are dropped each frame.
 		internal static readonly List<Collider> colliders = new List<Collider>();

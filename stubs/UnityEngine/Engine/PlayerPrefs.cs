@@ -81,9 +81,5 @@ namespace UnityEngine
 			object v;
 			return Prefs.TryGetValue(key, out v) && v is string ? (string)v : defaultValue;
 		}
-		public static void SetString(string key, string value) { Prefs[key] = value ?? ""; }
-		public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
-		public static void DeleteKey(string key) { Prefs.Remove(key); }
-		public static void DeleteAll() { Prefs.Clear(); }
 	}
 }

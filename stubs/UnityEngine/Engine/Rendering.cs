@@ -64,11 +64,6 @@ namespace UnityEngine {
 			get { return m_Enabled; }
 		}
 
-		public Material sharedMaterial {
-			get { return m_Materials.Length > 0 ? m_Materials[0] : null; }
-			set { m_Materials = new[] { value }; }
-		}
-
 		// As Unity: the first use copies the shared materials into this renderer's own instances.
 		public Material[] materials {
 			get {
@@ -139,10 +134,6 @@ namespace UnityEngine {
 
 		public void SetPosition(int index, Vector3 position) {
 			m_Positions[index] = position;
-		}
-
-		public Vector3 GetPosition(int index) {
-			return m_Positions[index];
 		}
 	}
 }

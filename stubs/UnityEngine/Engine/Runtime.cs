@@ -18,7 +18,6 @@ namespace UnityEngine
 			get { return Engine.timeScale; }
 			set { Engine.timeScale = Math.Max(0f, value); }
 		}
-		public static float fixedDeltaTime { get; set; } = 0.02f;
 	}
 
 	public static class Debug
@@ -28,10 +27,8 @@ namespace UnityEngine
 		public static void LogFormat(string format, params object[] args) { Write(null, string.Format(format, args)); }
 		public static void LogWarning(object message) { Write("Warning: ", message); }
 		public static void LogWarning(object message, Object context) { Write("Warning: ", message); }
-		public static void LogWarningFormat(string format, params object[] args) { Write("Warning: ", string.Format(format, args)); }
 		public static void LogError(object message) { Write("Error: ", message); }
 		public static void LogError(object message, Object context) { Write("Error: ", message); }
-		public static void LogErrorFormat(string format, params object[] args) { Write("Error: ", string.Format(format, args)); }
 		public static void LogException(Exception exception) { Write("Error: ", exception); }
 		public static void LogException(Exception exception, Object context) { Write("Error: ", exception); }
 		static void Write(string prefix, object message)
@@ -50,7 +47,6 @@ namespace UnityEngine
 				return Engine.persistentDataPath;
 			}
 		}
-		public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
 		public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
 		public static int targetFrameRate { get; set; } = -1;
 		public static bool isPlaying { get { return true; } }
@@ -66,7 +62,6 @@ namespace UnityEngine
 	{
 		public static int width { get { return 1280; } }
 		public static int height { get { return 720; } }
-		public static float dpi { get { return 160f; } }
 	}
 
 	public class TextAsset : Object

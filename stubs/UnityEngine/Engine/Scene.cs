@@ -30,8 +30,6 @@ namespace UnityEngine.SceneManagement
 		public string path { get { return data == null ? "" : "Assets/Scenes/" + data.name + ".unity"; } }
 		public bool isLoaded { get { return data != null && data.loaded; } }
 		public int handle { get { return data == null ? 0 : data.handle; } }
-		public int rootCount { get { return Engine.Roots(data).Count; } }
-		public bool IsValid() { return data != null; }
 		public GameObject[] GetRootGameObjects() { return Engine.Roots(data).ToArray(); }
 		public void GetRootGameObjects(List<GameObject> rootGameObjects)
 		{
@@ -47,8 +45,6 @@ namespace UnityEngine.SceneManagement
 
 	public static class SceneManager
 	{
-		public static int sceneCount { get { return Engine.scenes.Count; } }
-
 		public static void LoadScene(string sceneName) { Engine.QueueLoad(sceneName, LoadSceneMode.Single, false); }
 		public static void LoadScene(string sceneName, LoadSceneMode mode) { Engine.QueueLoad(sceneName, mode, false); }
 		public static AsyncOperation LoadSceneAsync(string sceneName) { return Engine.QueueLoad(sceneName, LoadSceneMode.Single, true); }
@@ -63,7 +59,6 @@ namespace UnityEngine.SceneManagement
 			Engine.activeScene = scene.data;
 			return true;
 		}
-		public static Scene GetSceneAt(int index) { return new Scene(Engine.scenes[index]); }
 		public static Scene GetSceneByName(string name)
 		{
 			foreach (SceneData s in Engine.scenes) if (s.name == name) return new Scene(s);

@@ -72,17 +72,6 @@ namespace UnityEngine {
 			}
 		}
 
-		public Color[] GetPixels() {
-			return (Color[])pixels.Clone();
-		}
-
-		public void SetPixels(Color[] colors) {
-			if (colors == null || colors.Length < pixels.Length) {
-				throw new ArgumentException("Array size must be at least width*height");
-			}
-			Array.Copy(colors, pixels, pixels.Length);
-		}
-
 		// Copies the rectangle `source` of the active render target (RenderTexture.active, else the
 		// screen, which shows nothing: opaque black) to this texture at (destX, destY).
 		public void ReadPixels(Rect source, int destX, int destY) {

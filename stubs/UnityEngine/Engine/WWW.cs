@@ -142,13 +142,6 @@ namespace UnityEngine {
 		private readonly List<string> types = new List<string>();
 		private bool containsFiles;
 
-		public void AddField(string fieldName, string value) {
-			names.Add(fieldName);
-			values.Add(Encoding.UTF8.GetBytes(value));
-			fileNames.Add(null);
-			types.Add("text/plain; charset=\"utf-8\"");
-		}
-
 		public void AddBinaryData(string fieldName, byte[] contents, string fileName = null, string mimeType = null) {
 			containsFiles = true;
 			names.Add(fieldName);

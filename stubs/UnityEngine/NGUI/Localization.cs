@@ -10,14 +10,6 @@ public static class Localization {
 	static string mLanguage = "English";
 	static int mLanguageIndex = 0;
 
-	// Language names of the CSV's header row.
-	public static string[] knownLanguages {
-		get {
-			Load();
-			return mLanguages ?? new string[0];
-		}
-	}
-
 	// The chosen language; one the CSV lacks reads from the English column.
 	public static string language {
 		get { return mLanguage; }

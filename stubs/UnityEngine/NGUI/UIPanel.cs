@@ -18,11 +18,6 @@ public class UIPanel : UIRect {
 		set { mClipRange = value; }
 	}
 
-	public Vector2 clipOffset {
-		get { return mClipOffset; }
-		set { mClipOffset = value; }
-	}
-
 	// Bottom-left, top-left, top-right, bottom-right corners of the clip region, in world space.
 	public Vector3[] worldCorners {
 		get {

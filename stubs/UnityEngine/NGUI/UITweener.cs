@@ -39,11 +39,6 @@ public abstract class UITweener : MonoBehaviour {
 		}
 	}
 
-	public float tweenFactor {
-		get { return mFactor; }
-		set { mFactor = Mathf.Clamp01(value); }
-	}
-
 	protected virtual void Start() {
 		DoUpdate();
 	}
@@ -121,10 +116,6 @@ public abstract class UITweener : MonoBehaviour {
 
 	public void PlayForward() {
 		Play(true);
-	}
-
-	public void PlayReverse() {
-		Play(false);
 	}
 
 	public virtual void Play(bool forward) {
