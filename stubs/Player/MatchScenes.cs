@@ -2,7 +2,6 @@
 // match loads: Prefab/* (enemy with its behaviour tree, supplies, rabbits, skills), the match's UI/*
 // panels and blank placeholders for the art (Effects/*, Supply/*, Others/*, Buildings/*).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -159,9 +158,9 @@ namespace PlayerHost
 		/// <summary>Enemy types of Resources/CommonData/Enemy.csv, weakest first.</summary>
 		static List<int> readEnemyTypes()
 		{
-			var rows = Utils.readCommonDataCSV("Enemy") ?? new List<Hashtable>();
-			return rows.Select(r => new { type = r.intForKey("enemyType"), hp = r.intForKey("hpMax") })
-				.Where(r => r.type != 0).OrderBy(r => r.hp).ThenBy(r => r.type).Select(r => r.type).ToList();
+			var enemies = CSVManager<EnemyManager>.sharedManager();
+			return Enumerable.Range(0, enemies.getDataNum()).Select(enemies.getId).Where(type => type != 0)
+				.OrderBy(enemies.getHpMax).ThenBy(type => type).ToList();
 		}
 
 		static void registerStages(List<int> types)
@@ -169,9 +168,9 @@ namespace PlayerHost
 			var weakest = types.Take(1).ToList();
 			Build.Scene("Stage_10000", () => stage(0, weakest, 1f, 8f, 12f, 1, 1));
 			Build.Scene("Stage_10001", () => stage(1, types, 1f, 3f, 5f, 2, 3));
-			var stages = Utils.readCommonDataCSV("Stage") ?? new List<Hashtable>();
-			for (int i = 0; i < stages.Count; i++) {
-				int stageId = stages[i].intForKey("stageId");
+			var stages = CSVManager<StageManager>.sharedManager();
+			for (int i = 0; i < stages.getDataNum(); i++) {
+				int stageId = stages.getId(i);
 				int index = i;
 				for (int v = 1; v <= 4; v++) {
 					// Each stage and variant fields a different window of the table's enemy types,

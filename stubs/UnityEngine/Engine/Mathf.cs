@@ -75,7 +75,6 @@ namespace UnityEngine
 				return new Vector2((float)(Math.Cos(a) * r), (float)(Math.Sin(a) * r));
 			}
 		}
-		public static Quaternion rotation { get { return Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f)); } }
 	}
 
 	public struct Color : IEquatable<Color>
