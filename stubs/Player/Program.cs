@@ -1,6 +1,6 @@
 // The start: a console program that does the Unity player's part for the game. It builds the scenes
-// and prefabs that the editor would hold (Scenes*.cs, Prefabs.cs), runs the frame loop (1/60 s a
-// frame) and turns typed commands into touches (Game.cs). Commands come from standard input.
+// and prefabs that the editor would hold (MenuScenes.cs, MatchScenes.cs, Build.cs), runs the frame
+// loop (1/60 s a frame) and turns typed commands into touches (Game.cs). Commands come from standard input.
 using System;
 using UnityEngine;
 
