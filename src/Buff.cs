@@ -69,8 +69,8 @@ public class Buff : MonoBehaviour
 			yield return 0;
 			elapsedTime += Time.deltaTime;
 			unitTime += Time.deltaTime;
-			// The heal cycle is counted here, but no heal is applied to the target in this loop.
 			if (hotHeal > 0 && hotCycle > 0 && unitTime >= hotCycle) {
+				((Character)target).heal(hotHeal);
 				unitTime -= hotCycle;
 			}
 			// Checked after a frame has passed, so a totalTime of 0 still lasts one frame.

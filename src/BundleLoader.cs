@@ -51,8 +51,6 @@ public class BundleLoader : MonoBehaviour
 	public IEnumerator loadBundle(kBundleType type, int version, string urlStr)
 	{
 		WWW response = new WWW(urlStr);
-		// The bundle is read before the download finishes.
-		bundles[type] = response.assetBundle; 
 		while (!response.isDone)
 		{
 			currentProgress = response.progress;
@@ -73,6 +71,8 @@ public class BundleLoader : MonoBehaviour
 		{
 			Debug.Log("asset load success");
 		}
+		bundles[type] = response.assetBundle;
+		response.Dispose();
 	}
 
 	/// <summary>

@@ -76,7 +76,7 @@ public class Debuff : MonoBehaviour
 		// its own material instance.
 		Material mat = target.GetComponentInChildren<SkinnedMeshRenderer>().material;
 		if (moveSlow > 0) {
-			target.setMoveSpeedMultiplier(1-moveSlow);
+			target.setMoveSpeedMultiplier(1-strongestSlow());
 			mat.SetColor("_Color", NGUITools.ParseColor("2A7AFFFF", 0));
 		}
 		// When a debuff both slows and damages, this tint overrides the slow tint.
@@ -99,9 +99,9 @@ public class Debuff : MonoBehaviour
 			}
 		}
 		if (moveSlow > 0) {
-			// Resets speed to 1 rather than restoring the previous multiplier, which also clears
-			// any other slow still on the enemy.
-			target.setMoveSpeedMultiplier(1);
+			// Back to the strongest slow still on the enemy, or full speed.
+			target.debuffList.Remove(this);
+			target.setMoveSpeedMultiplier(1-strongestSlow());
 			mat.SetColor("_Color", Color.white);
 		}
 		if (dotDamage > 0) {
@@ -110,5 +110,13 @@ public class Debuff : MonoBehaviour
 		removeSelf();
 	}
 	
+	float strongestSlow()
+	{
+		float slow = 0;
+		foreach (Debuff debuff in target.debuffList) {
+			slow = Mathf.Max(slow, debuff.moveSlow);
+		}
+		return slow;
+	}
 	
 }

@@ -101,6 +101,11 @@ public class Director
 				Op.allowSceneActivation = true;
 			});
 		}
+		else
+		{
+			_singleton.sceneList.RemoveAt(0);
+			_singleton.sceneList.Insert(0, sceneName);
+		}
 	}
 	#endregion
 	/// <summary>

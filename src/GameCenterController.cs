@@ -137,8 +137,8 @@ public class GameCenterController {
         totalAchievements.Add("CgkIlbbtpvcbEAIQAw", 100);
         totalAchievements.Add("CgkIlbbtpvcbEAIQBA", 300);
         totalAchievements.Add("", 1000);
-        totalAchievements.Add("", 3000);
-        totalAchievements.Add("", 10000);
+        totalAchievements.TryAdd("", 3000);
+        totalAchievements.TryAdd("", 10000);
         if (achievements == null)
             return;
         Debug.Log("Active achievement number = " + achievements.Length);
@@ -175,6 +175,7 @@ public class GameCenterController {
         }
         Social.ReportProgress(achievement.id, achievement.progress, (success) =>
         {
+            if (!success) return;
             achievement.completed = true;
             Debug.LogFormat("achieve id:{0} report success", achievement.id);
         });

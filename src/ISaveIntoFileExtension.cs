@@ -50,6 +50,7 @@ public static class ISaveIntoFileExtension {
 			Debug.LogError("ISaveIntoFileExtension=> Fail to deserialize, reason:" + e.Message);
 			// A save that cannot be read is deleted, so the next load starts with no file instead
 			// of failing again.
+			fs.Close();
 			deleteFile(instance);
 		} finally {
 			fs.Close();

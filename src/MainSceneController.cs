@@ -212,6 +212,7 @@ public class MainSceneController : MonoBehaviour
             // Takes a single screenshot five seconds into the match.
             if ( gameTime == 5 )
             {
+                yield return new WaitForEndOfFrame();
                 captureScreenShot();
             }
         }
@@ -238,6 +239,7 @@ public class MainSceneController : MonoBehaviour
                     screenShotComboEnd = combo;
                     if (screenShotComboEnd - screenShotComboStart > screenShotComboThreshold)
                     {
+                        yield return new WaitForEndOfFrame();
                         captureScreenShot();
 
                         // Raises the threshold to the gain just captured, so later screenshots
@@ -262,6 +264,10 @@ public class MainSceneController : MonoBehaviour
     {
         score = 0;
         gameTime = 0;
+        combo = 0;
+        comboTime = 0f;
+        totalKill = 0;
+        highCombo = 0;
         alreadyRevive = false;
         // Sets up a match; it also loads the generators, so calling it again after gameOver picks
         // a new set.

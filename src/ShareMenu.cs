@@ -56,15 +56,21 @@ public class ShareMenu : MonoBehaviour {
 #region event handler
 	
 	private void didPressWechatSessionBtn(GameObject btn){
-		ShareController.current.shareToWechatSession(GetRTPixels((RenderTexture)this.finalTexture.mainTexture));
+		Texture2D tex = GetRTPixels((RenderTexture)this.finalTexture.mainTexture);
+		ShareController.current.shareToWechatSession(tex);
+		Destroy(tex);
 	}
 	
 	private void didPressWechatTimelineBtn(GameObject btn){
-		ShareController.current.shareToWechatTimeline(GetRTPixels((RenderTexture)this.finalTexture.mainTexture));
+		Texture2D tex = GetRTPixels((RenderTexture)this.finalTexture.mainTexture);
+		ShareController.current.shareToWechatTimeline(tex);
+		Destroy(tex);
 	}
 	
 	private void didPressFacebookBtn(GameObject btn){
-		ShareController.current.shareToFacebook(GetRTPixels((RenderTexture)this.finalTexture.mainTexture));
+		Texture2D tex = GetRTPixels((RenderTexture)this.finalTexture.mainTexture);
+		ShareController.current.shareToFacebook(tex);
+		Destroy(tex);
 	}
 	
 #endregion

@@ -66,8 +66,7 @@ public class Skill_Rain : Skill
          pos += fwd.normalized * far;
          base.transform.position = pos;
 
-         // The argument is ignored; this calls the private overload with no parameters.
-         showEffect(false);
+         showEffect();
 
         // Height is ignored, so airborne enemies over the area are hit too.
         List<Enemy> enemies = findNearEnemies(range, true);

@@ -37,6 +37,8 @@ public class UIEdgeOfScreen : MonoBehaviour {
 			this.showIndicator();
 			this.dir.x -= 0.5f;
 			this.dir.y -= 0.5f;
+			// Behind the camera the projection is mirrored, so it is flipped back.
+			if (this.dir.z < 0) this.dir = -this.dir;
 			this.dir.z = 0;
 			// Centers the viewport point and scales it so the larger axis reaches ±1, pinning it
 			// to the edge of a rectangle. For example, (1.5, 0.75) becomes (1, 0.25) and then (1,

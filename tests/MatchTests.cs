@@ -59,6 +59,9 @@ public class MatchTests : GameTest
 		Assert.Contains("timeLabel: 00:02", screen);
 		Assert.DoesNotContain("stageNameLabel", screen);
 		Assert.StartsWith("hero: hp 100/100", Do("world"));
+		Do("wait 3");
+		Assert.NotNull(ctrl.screenShot);
+		Assert.DoesNotContain("ReadPixels", log.ToString());
 	}
 
 	[Fact]
@@ -147,8 +150,11 @@ public class MatchTests : GameTest
 		Assert.Equal(200, UserData.current.coin);
 		Assert.DoesNotContain("adCoinBtn", Screen());
 
+		enemies(ctrl)[0].hurtOnce(100000);
+		Assert.Equal(1, ctrl.combo);
 		var old = ctrl.generators.ToList();
 		Do("click retryBtn", "wait 0.1");
+		Assert.Equal(new[] { 0, 0, 0 }, new[] { ctrl.combo, ctrl.totalKill, ctrl.highCombo });
 		Assert.Null(panel());
 		Assert.StartsWith("hero: hp 100/100 at (0.0, 0.0, 0.0)", Do("world"));
 		Assert.Equal(0, ctrl.gameTime);

@@ -93,6 +93,14 @@ public class SupplyTests : GameTest
 		drop(kSupplyId.heal);
 		Assert.Equal(100, hero.hp);
 		Assert.Contains("+30", Screen());
+		hero.hp = 50;
+		var hot = new GameObject("buff").AddComponent<Buff>();
+		hot.target = hero;
+		hot.hotHeal = 10;
+		hot.hotCycle = 0.5f;
+		hot.totalTime = 1.2f;
+		Do("wait 1.3");
+		Assert.Equal(70, hero.hp);
 		Assert.True(Game.RunUntil(() => !hero.isImmortal(), 5));
 
 		hp = near.hp;
@@ -235,7 +243,15 @@ public class SupplyTests : GameTest
 		Do("wait 2");
 		drop(kSupplyId.freeze);
 		Assert.Single(e.debuffList);
-		Do("wait 2.5");
+		var slow = new GameObject("Debuff").AddComponent<Debuff>();
+		slow.debuffName = "Slow";
+		slow.target = e;
+		slow.moveSlow = 0.5f;
+		slow.totalTime = 1f;
+		Do("wait 0.1");
+		Assert.Equal(2, e.debuffList.Count);
+		Assert.Equal(0f, e.agent.speed);
+		Do("wait 2.4");
 		Assert.Equal(0f, e.agent.speed);
 		Do("wait 1");
 		Assert.Empty(e.debuffList);
@@ -291,8 +307,10 @@ public class SupplyTests : GameTest
 		rain.far = 8;
 		rain.waveNum = 2;
 		rain.waveInterval = 0.5f;
+		rain.effectName = "FrozenEffect";
 		rain.cast();
 		Do("stick 0 -100", "wait 0.1", "stick off", "wait 0.5");
 		Assert.Equal(new[] { 9990, 9890, 9900, 9900 }, new[] { off.hp, a.hp, b.hp, c.hp });
+		Assert.Null(GameObject.Find("FrozenEffect(Clone)"));
 	}
 }

@@ -37,6 +37,13 @@ public class VictoryTests : GameTest
 		}
 		var gens = ctrl.generators.OrderBy(g => g.transform.position.magnitude).ToList();
 		Assert.All(gens, g => Assert.Equal(11.7f, g.duration, 3));
+		// Behind the camera the generator's indicator sits on the bottom edge, not the top.
+		ctrl.character.transform.position = new Vector3(0, 0, 25);
+		Do("wait 0.5");
+		Assert.True(Camera.main.WorldToViewportPoint(gens[0].transform.position).z < 0);
+		Assert.True(GameObject.Find("EdgeIndicator_" + gens[0].name).transform.localPosition.y < 0);
+		ctrl.character.transform.position = Vector3.zero;
+		Do("wait 0.5");
 		Do("stick 0 -100", "wait 1", "stick off", "wait 2");
 		Assert.InRange(gens[0].elapsed, 1.5f, 2.5f);
 		Do("stick 0 100", "wait 1", "stick off");

@@ -118,7 +118,7 @@ namespace UnityEngine
 		static void Wait(Coroutine c, object y)
 		{
 			c.wait = y;
-			c.readyFrame = Time.frameCount + 1;
+			c.readyFrame = Time.frameCount + (y is WaitForEndOfFrame ? 0 : 1);
 			if (y is WaitForSeconds) {
 				c.until = Engine.time + ((WaitForSeconds)y).m_Seconds;
 			} else if (y is CustomYieldInstruction) {
@@ -157,11 +157,11 @@ namespace UnityEngine
 			return true;
 		}
 
-		// One frame's coroutine phase.
-		internal static void Run()
+		// One frame's coroutine phase, or its end (after drawing) for WaitForEndOfFrame.
+		internal static void Run(bool endOfFrame = false)
 		{
 			foreach (Coroutine c in all.ToArray()) {
-				if (c.done) continue;
+				if (c.done || (c.wait is WaitForEndOfFrame) != endOfFrame) continue;
 				if (!Alive(c)) {
 					c.done = true;
 					continue;

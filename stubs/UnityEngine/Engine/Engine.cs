@@ -21,6 +21,7 @@ namespace UnityEngine
 		internal static double time, unscaledTime;
 		internal static int frameCount;
 		internal static float timeScale = 1f;
+		internal static bool drawing;
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly List<Component> tickers = new List<Component>();
@@ -105,6 +106,8 @@ namespace UnityEngine
 
 		public static void Step()
 		{
+			// What the host did between frames (input) belongs to the frame before.
+			RunDestroys();
 			frameCount++;
 			unscaledTime += frameTime;
 			time += frameTime * timeScale;
@@ -123,6 +126,9 @@ namespace UnityEngine
 				}
 			}
 			RunDestroys();
+			drawing = true;
+			Coroutines.Run(true);
+			drawing = false;
 			if (tickersDirty) {
 				tickers.RemoveAll(c => c.destroyed);
 				tickersDirty = false;

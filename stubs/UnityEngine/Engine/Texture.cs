@@ -73,9 +73,14 @@ namespace UnityEngine {
 		}
 
 		// Copies the rectangle `source` of the active render target (RenderTexture.active, else the
-		// screen, which shows nothing: opaque black) to this texture at (destX, destY).
+		// screen, which shows nothing: opaque black) to this texture at (destX, destY). The screen
+		// can be read only at the end of a frame, as in Unity.
 		public void ReadPixels(Rect source, int destX, int destY) {
 			RenderTexture rt = RenderTexture.active;
+			if (rt == null && !Engine.drawing) {
+				Debug.LogError("ReadPixels was called to read pixels from system frame buffer, while not inside drawing frame.");
+				return;
+			}
 			int sw = rt != null ? rt.width : Screen.width;
 			int sh = rt != null ? rt.height : Screen.height;
 			int x0 = (int)source.x;

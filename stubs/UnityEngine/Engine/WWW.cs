@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine {
 
-	public class WWW : CustomYieldInstruction {
+	public class WWW : CustomYieldInstruction, IDisposable {
 		private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 
 		private readonly int startFrame;
@@ -103,6 +103,13 @@ namespace UnityEngine {
 		// The stand-in has no asset bundle format, so no download is ever a bundle.
 		public AssetBundle assetBundle {
 			get { return null; }
+		}
+
+		// Releases the download's response.
+		public void Dispose() {
+			if (request != null && request.IsCompletedSuccessfully) {
+				request.Result.Dispose();
+			}
 		}
 
 		// As Unity: a local file can be waited for at once, a download must be done.
