@@ -36,7 +36,7 @@ public class ChallengePanel : MonoBehaviour
 		// Medals are spent before the scene switch, and this method does not save the change.
 		UserData.current.medal -= kCoinStageMedalCost;
         // The coin stage always starts from level 1.
-        UserData.current.stageInUse = 10001;
+        UserData.current.stageInUse = (int)kStageId.coin;
         UserData.current.stageLevel = 1;
         Director.replaceScene("MainScene");
     }

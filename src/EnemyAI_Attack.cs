@@ -102,8 +102,8 @@ public class EnemyAI_Attack : BehaviorDesigner.Runtime.Tasks.Action {
 			
 			bullet.transform.position = this.enemy.firePoint.position;
 			bullet.transform.forward = this.enemy.getFireDirction();
-			// Adds layer 1 to the bullet's target mask.
-			bullet.targetMask |= (1 << 1);
+			// Adds the character bit to the bullet's target mask.
+			bullet.targetMask |= Skill.TargetBit.character;
 			bullet.caster = this.enemy;
 			bullet.damage = this.enemy.attackPower;
 			bullet.range = 100.0f;

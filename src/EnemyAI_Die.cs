@@ -55,7 +55,7 @@ public class EnemyAI_Die : Action {
         CommonUI.addChild(MainSceneController.current.supplyNode, newSupply);
         newSupply.transform.position = transform.position;
         Supply supplyScript = newSupply.GetComponent<Supply>();
-        supplyScript.info = new SupplyInfo(220008);
+        supplyScript.info = new SupplyInfo((int)kSupplyId.coin);
         supplyScript.extra = enemy.dropCoin;
     }
 

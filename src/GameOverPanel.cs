@@ -51,7 +51,7 @@ public class GameOverPanel : MonoBehaviour {
 			ctrl.stageStatus = kGameStatus.failed;
 		}
 
-		if (UserData.current.stageInUse == 10001) {
+		if (UserData.current.stageInUse == (int)kStageId.coin) {
 			retryBtn.SetActive(false);
 		}
 

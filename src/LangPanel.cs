@@ -63,14 +63,14 @@ public class LangPanel : MonoBehaviour
 	{
 		// The template is enabled while cloning so copies start active, then hidden again.
 		itemPrefab.SetActive(true);
-		// Lists ids from auto up to 10; adding a language needs this bound raised.
-		for (var langId = kLangId.auto; (int)langId < 11; langId++)
+		// Lists ids from auto up to the one before num.
+		for (var langId = kLangId.auto; langId < kLangId.num; langId++)
 		{
 			var item = NGUITools.AddChild(container.gameObject, itemPrefab);
-			var libItem = item.GetComponent<LangItem>();
-			if (libItem != null)
+			var langItem = item.GetComponent<LangItem>();
+			if (langItem != null)
 			{
-				libItem.langId = langId;
+				langItem.langId = langId;
 			}
 		}
 		itemPrefab.SetActive(false);

@@ -79,7 +79,7 @@ public class MenuSceneController : MonoBehaviour
 		{
 			// Before the guide is done, play is forced into the guide stage at level 1 instead of
 			// stage select.
-			UserData.current.stageInUse = 10000;
+			UserData.current.stageInUse = (int)kStageId.guide;
 			UserData.current.stageLevel = 1;
 			Director.replaceScene("MainScene");
 		}
@@ -129,7 +129,7 @@ public class MenuSceneController : MonoBehaviour
 			DisableTouch.begin(0.5f);
 			// Reward of 200 coins is granted only in the success callback.
 			AdsController.current.playAds(AdsController.kRewardType.coin, () => {
-				UserData.current.coin += 200;
+				UserData.current.coin += AdsController.kAdsRewardCoin;
 				MoneyNode.refresh();
 				// The button and label refresh here and again each second in adsLabelTask.
 				adsBtn.SetActive(UserData.current.adsCnt > 0);
@@ -193,7 +193,7 @@ public class MenuSceneController : MonoBehaviour
 	{
 		adsCntLabel.text = string.Format("{0}x", UserData.current.adsCnt);
 		// At 10 or more views the refill timer is hidden.
-		if (UserData.current.adsCnt >= 10)
+		if (UserData.current.adsCnt >= AdsController.kAdsCntMax)
 		{
 			adsTimeLabel.enabled = false;
 		}

@@ -29,8 +29,8 @@ public class Supply : MonoBehaviour
 
     private void initModel()
     {
-        string target = info.supplyId.ToString();
-        GameObject prefab = CommonUI.loadPrefabFromAssetBundle("Supply", target);
+        string prefabName = info.supplyId.ToString();
+        GameObject prefab = CommonUI.loadPrefabFromAssetBundle("Supply", prefabName);
         if (null == prefab)
         {
             return;
@@ -86,7 +86,7 @@ public class Supply : MonoBehaviour
         {
             skill.transform.position = transform.position;
             // Adds bit 1 to whatever target mask the skill already has rather than replacing it.
-            skill.targetMask |= 1;
+            skill.targetMask |= Skill.TargetBit.enemy;
             skill.damage = info.damage;
             skill.range = 15f;
             skill.effectName = "SupplyExplodeEffect";
@@ -102,7 +102,7 @@ public class Supply : MonoBehaviour
         if (null != skill)
         {
             skill.transform.position = transform.position;
-            skill.targetMask |= 1;
+            skill.targetMask |= Skill.TargetBit.enemy;
             skill.damage = info.damage;
             skill.range = 10f;
             skill.effectName = "SupplyFrozenEffect";
@@ -113,22 +113,22 @@ public class Supply : MonoBehaviour
 
         // Only enemies under enemyNode at the moment of pickup are frozen; ones that spawn later
         // are not.
-        Enemy[] objs = MainSceneController.current.enemyNode.GetComponentsInChildren<Enemy>();
-        if (null != objs)
+        Enemy[] enemies = MainSceneController.current.enemyNode.GetComponentsInChildren<Enemy>();
+        if (null != enemies)
         {
-            for (int i = 0; i < objs.Length; ++i)
+            for (int i = 0; i < enemies.Length; ++i)
             {
-                Enemy et = objs[i];
+                Enemy enemy = enemies[i];
 
                 GameObject go = new GameObject("Debuff");
-                Transform enemyBody = et.findEnemyBody();
+                Transform enemyBody = enemy.findEnemyBody();
                 go.transform.position = enemyBody.position;
                 go.transform.parent = enemyBody;
 
                 Debuff buff = go.AddComponent<Debuff>();
                 buff.debuffName = "Frozen";
                 buff.effectName = "FrozenEffect";
-                buff.target = et;
+                buff.target = enemy;
                 // Every enemy gets its own debuff, parented to its body so the debuff goes away
                 // with the enemy.
                 buff.moveSlow = 1f;

@@ -92,7 +92,7 @@ public class VictoryPanel : MonoBehaviour
 			// Challenge 1: finish in under 120 seconds.
 			if (gameTime < 60*2)
 			{
-				var c = stageInfo.getChallengeInfo(1);
+				var c = stageInfo.getChallengeInfo((int)kChallengeId.fastVictory);
 				if (c.completeLv < level)
 				{
 					UserData.current.medal += level - c.completeLv;
@@ -103,7 +103,7 @@ public class VictoryPanel : MonoBehaviour
 			// Challenge 2: finish with no kills.
 			if (totalKill == 0)
 			{
-				var c = stageInfo.getChallengeInfo(2);
+				var c = stageInfo.getChallengeInfo((int)kChallengeId.noKill);
 				if (c.completeLv < level)
 				{
 					UserData.current.medal += level - c.completeLv;
@@ -114,7 +114,7 @@ public class VictoryPanel : MonoBehaviour
 			// Challenge 3: reach a combo of 30 or more.
 			if (highCombo >= 30)
 			{
-				var c = stageInfo.getChallengeInfo(3);
+				var c = stageInfo.getChallengeInfo((int)kChallengeId.combo);
 				if (c.completeLv < level)
 				{
 					UserData.current.medal += level - c.completeLv;
