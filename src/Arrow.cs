@@ -31,7 +31,7 @@ public class Arrow : MonoBehaviour {
         {
             return;
         }
-        model = GameObject.Instantiate(modelPrefab) as GameObject;
+        model = GameObject.Instantiate(modelPrefab);
         CommonUI.addChild(gameObject, model);
     }
 
@@ -102,7 +102,7 @@ public class Arrow : MonoBehaviour {
         GameObject prefab = CommonUI.loadPrefabFromAssetBundle("Effects", "HitEnemyEffect");
         if (prefab != null)
         {
-            GameObject effectObj = GameObject.Instantiate(prefab) as GameObject;
+            GameObject effectObj = GameObject.Instantiate(prefab);
             CommonUI.addChild(gameObject, effectObj);
             effectObj.transform.parent = null;
             GameObject.Destroy(effectObj, 1f);

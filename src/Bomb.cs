@@ -35,7 +35,7 @@ public class Bomb : MonoBehaviour
 		{
 			return;
 		}
-		model = (GameObject)Instantiate (prefab);
+		model = Instantiate (prefab);
 		CommonUI.addChild (gameObject, model);
 	}
 
@@ -112,10 +112,10 @@ public class Bomb : MonoBehaviour
 		GameObject prefab = CommonUI.loadPrefabFromAssetBundle ("Effects", "RocketExplodeEffect");
 		if (prefab != null)
 		{
-			GameObject obj = (GameObject)Instantiate (prefab);
-			CommonUI.addChild (gameObject, obj);
-			obj.transform.parent = null;
-			Destroy (obj, 1.0f);
+			GameObject effectObj = Instantiate (prefab);
+			CommonUI.addChild (gameObject, effectObj);
+			effectObj.transform.parent = null;
+			Destroy (effectObj, 1.0f);
 		}
 	}
 

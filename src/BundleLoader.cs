@@ -80,9 +80,7 @@ public class BundleLoader : MonoBehaviour
 	/// </summary>
 	public static string GetBundlePathForLoadFromFile(string bundleName)
 	{
-		string bundlePath;
-		bundlePath = Application.streamingAssetsPath;
-		return Path.Combine(bundlePath, bundleName);
+		return Path.Combine(Application.streamingAssetsPath, bundleName);
 	}
 
 	public static AssetBundle LoadBundleFromStreamingAssets(string bundleName)

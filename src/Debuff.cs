@@ -22,7 +22,7 @@ public class Debuff : MonoBehaviour
 	void Start () {
 		GameObject effectPrefab = CommonUI.loadPrefabFromAssetBundle("Effects", effectName);
 		if (effectPrefab != null) {
-			effect = Instantiate(effectPrefab) as GameObject;
+			effect = Instantiate(effectPrefab);
 			CommonUI.addChild(gameObject, effect);
 			effect.name = "Effect";
 		}

@@ -22,8 +22,7 @@ public class EquipmentManager: CSVManager<EquipmentManager>
 		if (data == null)
 			return 0;
 
-		int price = data.intForKey("unlockPrice");
-		return price;
+		return data.intForKey("unlockPrice");
 	}
 
 	/// <summary>
@@ -35,8 +34,7 @@ public class EquipmentManager: CSVManager<EquipmentManager>
 		if (data == null)
 			return 0;
 
-		int rmb = data.intForKey("rmb");
-		return rmb;
+		return data.intForKey("rmb");
 	}
 
 	/// <summary>
@@ -49,8 +47,7 @@ public class EquipmentManager: CSVManager<EquipmentManager>
 			return kQuality.white;
 
 		// If the row has no quality value, this falls back to white, as it does for a missing row.
-		kQuality quality = data.valueForKey<kQuality>("quality", kQuality.white);
-		return quality;
+		return data.valueForKey<kQuality>("quality", kQuality.white);
 	}
 
 	/// <summary>
@@ -62,8 +59,7 @@ public class EquipmentManager: CSVManager<EquipmentManager>
 		if (data == null)
 			return kEquipSlot.head;
 
-		kEquipSlot equipSlot = data.valueForKey<kEquipSlot>("equipSlot", kEquipSlot.head);
-		return equipSlot;
+		return data.valueForKey<kEquipSlot>("equipSlot", kEquipSlot.head);
 	}
 
 	/// <summary>
@@ -75,8 +71,7 @@ public class EquipmentManager: CSVManager<EquipmentManager>
 		if (data == null)
 			return 0;
 
-		int hp = data.intForKey("hp");
-		return hp;
+		return data.intForKey("hp");
 	}
 
 	/// <summary>
@@ -88,8 +83,7 @@ public class EquipmentManager: CSVManager<EquipmentManager>
 		if (data == null)
 			return 0;
 
-		int speed = data.intForKey("speed");
-		return speed;
+		return data.intForKey("speed");
 	}
 
 	/// <summary>
@@ -101,8 +95,7 @@ public class EquipmentManager: CSVManager<EquipmentManager>
 		if (data == null)
 			return 0;
 
-		int agility = data.intForKey("agility");
-		return agility;
+		return data.intForKey("agility");
 	}
 
 	/// <summary>
@@ -114,8 +107,7 @@ public class EquipmentManager: CSVManager<EquipmentManager>
 		if (data == null)
 			return 0;
 
-		int mechanic = data.intForKey("mechanic");
-		return mechanic;
+		return data.intForKey("mechanic");
 	}
 
 	/// <summary>
@@ -127,8 +119,7 @@ public class EquipmentManager: CSVManager<EquipmentManager>
 		if (data == null)
 			return 0;
 
-		int luck = data.intForKey("luck");
-		return luck;
+		return data.intForKey("luck");
 	}
 
 	/// <summary>

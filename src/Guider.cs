@@ -38,8 +38,7 @@ public class Guider : MonoBehaviour, ISaveIntoFile
         {
             Directory.CreateDirectory(dir);
         }
-        string filePath = dir + "Guide";
-        return filePath;
+        return dir + "Guide";
     }
 
     public object serializableData

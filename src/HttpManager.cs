@@ -30,8 +30,7 @@ public class HttpManager : MonoBehaviour
 			port = 9090;
 			break;
 		}
-		string formStr = string.Format ("{0}:{1}/{2}", "http://game-server.example", port, subUrl);
-		return formStr;
+		return string.Format ("{0}:{1}/{2}", "http://game-server.example", port, subUrl);
 	}
 
 	//构建header

@@ -18,8 +18,7 @@ public class IapCoinManager : CSVManager<IapCoinManager>
 		if (data == null)
 			return 0;
 
-		int rmb = data.intForKey("rmb");
-		return rmb;
+		return data.intForKey("rmb");
 	}
 
 	/// <summary>

@@ -16,11 +16,10 @@ public class LaunchSceneController : MonoBehaviour
 
 	private void Start()
 	{
-		string text = "stage_android";
-		BundleLoader.LoadBundleFromStreamingAssets(text);
+		BundleLoader.LoadBundleFromStreamingAssets("stage_android");
 		// Runs after the bundle load call returns; the coroutine waits one second of scaled game
 		// time, so a zero time scale would hold the launch screen.
-		base.StartCoroutine(doEnterTask());
+		StartCoroutine(doEnterTask());
 	}
 
 	private void Update()

@@ -52,8 +52,8 @@ public class MoneyNode : MonoBehaviour {
 #region interface
 	
 	/// <summary>
-	/// Refreshes every MoneyNode under any UIRoot, including inactive ones, because
-	/// GetComponentsInChildren is called without includeInactive set to false.
+	/// Refreshes every active MoneyNode under any UIRoot; GetComponentsInChildren without
+	/// includeInactive leaves inactive ones out.
 	/// </summary>
 	public static void refresh(){
 		foreach(UIRoot root in UIRoot.list){
@@ -73,11 +73,10 @@ public class MoneyNode : MonoBehaviour {
 #region helper
 	
 	/// <summary>
-	/// The coin value is cast to long before display. When animated, the label counts to the new
-	/// value over 1 second with no delay.
+	/// When animated, the label counts to the new value over 1 second with no delay.
 	/// </summary>
 	private void refreshDisplay(bool animated){
-		long coin = (long)UserData.current.coin;
+		long coin = UserData.current.coin;
 		if (animated){
 			if (this.coinLabel != null){
 				this.coinLabel.changeNumberTo(coin, 1.0f, 0.0f);

@@ -33,7 +33,7 @@ public class Orb : MonoBehaviour
 		{
 			return;
 		}
-		model = (GameObject)Instantiate (prefab);
+		model = Instantiate (prefab);
 		CommonUI.addChild (gameObject, model);
 	}
 
@@ -84,10 +84,10 @@ public class Orb : MonoBehaviour
 		GameObject prefab = CommonUI.loadPrefabFromAssetBundle ("Effects", "HitEnemyEffect");
 		if (prefab != null)
 		{
-			GameObject obj = (GameObject)Instantiate (prefab);
-			CommonUI.addChild (gameObject, obj);
-			obj.transform.parent = null;
-			Destroy (obj, 1.0f);
+			GameObject effect = Instantiate (prefab);
+			CommonUI.addChild (gameObject, effect);
+			effect.transform.parent = null;
+			Destroy (effect, 1.0f);
 		}
 	}
 }

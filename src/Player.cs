@@ -57,7 +57,7 @@ public class Player : MonoBehaviour {
 		if (null == prefab){
 			return ;
 		}
-		var modelObj = GameObject.Instantiate(prefab) as GameObject;
+		var modelObj = GameObject.Instantiate(prefab);
 		modelObj.name = "Model";
 		CommonUI.changeLayer(modelObj, LayerMask.NameToLayer("Enemy"), true);
 		CommonUI.addChild(this.gameObject, modelObj);

@@ -19,7 +19,6 @@ public class PropManager : CSVManager<PropManager>
 			return 0;
 
 		// This reads the "price" column, not "unlockPrice". An unknown prop costs 0.
-		int price = data.intForKey("price");
-		return price;
+		return data.intForKey("price");
 	}
 }

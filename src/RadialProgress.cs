@@ -76,7 +76,7 @@ public class RadialProgress : MonoBehaviour {
 		this.completion = completion;
 		
 		this._delta = dst - src;
-		this._sprite = this.GetComponent<UISprite>() as UISprite;
+		this._sprite = this.GetComponent<UISprite>();
 		this._elaspedTime = 0.0f;
 		this.isActing = true;
 	}

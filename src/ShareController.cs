@@ -97,14 +97,12 @@ public class ShareController : MonoBehaviour {
 
 	AndroidJavaObject Android_getCurrentActivity(){
 		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-		return jo;
+		return jc.GetStatic<AndroidJavaObject>("currentActivity");
 	}
 
 	AndroidJavaObject Android_getWechatShareBridge(){
 		AndroidJavaClass jc = new AndroidJavaClass("com.elronia.share.WechatShareBridge");
-		AndroidJavaObject jo = jc.CallStatic<AndroidJavaObject>("getInstance");
-		return jo; 
+		return jc.CallStatic<AndroidJavaObject>("getInstance");
 	}
 	#endregion
 

@@ -18,8 +18,7 @@ public class SkinManager : CSVManager<SkinManager>
 		if (data == null)
 			return 0;
 
-		int price = data.intForKey("unlockPrice");
-		return price;
+		return data.intForKey("unlockPrice");
 	}
 
 	/// <summary>
@@ -32,8 +31,7 @@ public class SkinManager : CSVManager<SkinManager>
 			return 0;
 
 		// The unlock cost in rmb is the "rmb" column.
-		int price = data.intForKey("rmb");
-		return price;
+		return data.intForKey("rmb");
 	}
 
 	/// <summary>
@@ -47,8 +45,7 @@ public class SkinManager : CSVManager<SkinManager>
 		if (data == null)
 			return 100;
 
-		int hp = data.intForKey("hpMax", 100);
-		return hp;
+		return data.intForKey("hpMax", 100);
 	}
 
 	/// <summary>
@@ -60,8 +57,7 @@ public class SkinManager : CSVManager<SkinManager>
 		if (data == null)
 			return 5;
 
-		float speed = data.floatForKey("walkSpeed", 5f);
-		return speed;
+		return data.floatForKey("walkSpeed", 5f);
 	}
 
 	/// <summary>
@@ -73,8 +69,7 @@ public class SkinManager : CSVManager<SkinManager>
 		if (data == null)
 			return 8;
 
-		float speed = data.floatForKey("runSpeed", 8f);
-		return speed;
+		return data.floatForKey("runSpeed", 8f);
 	}
 
 	/// <summary>
@@ -87,8 +82,7 @@ public class SkinManager : CSVManager<SkinManager>
 		if (data == null)
 			return 0;
 
-		int agility = data.intForKey("agility");
-		return agility;
+		return data.intForKey("agility");
 	}
 
 	/// <summary>
@@ -100,8 +94,7 @@ public class SkinManager : CSVManager<SkinManager>
 		if (data == null)
 			return 0;
 
-		int mechanic = data.intForKey("mechanic");
-		return mechanic;
+		return data.intForKey("mechanic");
 	}
 
 	/// <summary>
@@ -113,7 +106,6 @@ public class SkinManager : CSVManager<SkinManager>
 		if (data == null)
 			return 0;
 
-		int luck = data.intForKey("luck");
-		return luck;
+		return data.intForKey("luck");
 	}
 }

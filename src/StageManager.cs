@@ -19,8 +19,7 @@ public class StageManager : CSVManager<StageManager>
 		if (data == null)
 			return 0;
 
-		int price = data.intForKey("unlockPrice");
-		return price;
+		return data.intForKey("unlockPrice");
 	}
 
 	/// <summary>
@@ -32,7 +31,6 @@ public class StageManager : CSVManager<StageManager>
 		if (data == null)
 			return 0;
 
-		int rmb= data.intForKey("rmb");
-		return rmb;
+		return data.intForKey("rmb");
 	}
 }

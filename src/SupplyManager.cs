@@ -19,8 +19,7 @@ public class SupplyManager : CSVManager<SupplyManager>
 			return 1;
 
 		// An empty levelMax cell or an unknown supply gives 1.
-		int maxLevel = data.intForKey("levelMax", 1);
-		return maxLevel;
+		return data.intForKey("levelMax", 1);
 	}
 
 	/// <summary>
@@ -35,8 +34,7 @@ public class SupplyManager : CSVManager<SupplyManager>
 		// Each level has its own column. Level 3 reads "upgradePrice_3", "damage_3" and
 		// "duration_3".
 		string key = string.Format("upgradePrice_{0}", level);
-		int price = data.intForKey(key);
-		return price;
+		return data.intForKey(key);
 	}
 
 	/// <summary>
@@ -49,8 +47,7 @@ public class SupplyManager : CSVManager<SupplyManager>
 			return 0;
 
 		string key = string.Format("damage_{0}", level);
-		int damage = data.intForKey(key);
-		return damage;
+		return data.intForKey(key);
 	}
 
 	/// <summary>
@@ -63,7 +60,6 @@ public class SupplyManager : CSVManager<SupplyManager>
 			return 0;
 
 		string key = string.Format("duration_{0}", level);
-		float duration = data.floatForKey(key);
-		return duration;
+		return data.floatForKey(key);
 	}
 }

@@ -36,7 +36,7 @@ public class SupplyRabbit : MonoBehaviour
         float interval = (UserData.current.stageLevel - 1) / 3;
 
         //加入玩家的[幸运]属性
-        interval *= 1f - ((float)ctrl.character.getLuck() * 0.01f);
+        interval *= 1f - (ctrl.character.getLuck() * 0.01f);
 
         while (MainSceneController.current.isGaming)
         {
@@ -84,11 +84,11 @@ public class SupplyRabbit : MonoBehaviour
             CommonUI.addChild(MainSceneController.current.supplyNode, go);
 
             go.transform.position = pos;
-            Supply ts = go.GetComponent<Supply>();
+            Supply supply = go.GetComponent<Supply>();
             // supplyList must not be empty, or indexing it throws.
             int index = Random.Range(0, UserData.current.supplyList.Count);
             SupplyInfo si = UserData.current.supplyList[index];
-            ts.info = si;
+            supply.info = si;
 
             AudioPlayer.current.playSound("SupplyAppear", 0.3f);
         }

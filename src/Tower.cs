@@ -138,7 +138,6 @@ public class Tower : MonoBehaviour
 	protected Vector3 getFireDirction(Enemy enemy)
 	{
 		// Aims at mid-height of the enemy, e.g. height 2 aims 1 unit above its origin.
-		var res = enemy.transform.position - firePoint.position + new Vector3(0, enemy.height / 2, 0);
-		return res;
+		return enemy.transform.position - firePoint.position + new Vector3(0, enemy.height / 2, 0);
 	}
 }

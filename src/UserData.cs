@@ -341,8 +341,7 @@ public class UserData : MonoBehaviour, ISaveIntoFile
 		if (!System.IO.Directory.Exists(path)) {
 			System.IO.Directory.CreateDirectory(path);
 		}
-		string fullPath = path + "UserData";
-		return fullPath;
+		return path + "UserData";
 	}
 	#endregion
 

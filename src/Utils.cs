@@ -38,7 +38,7 @@ public static class Utils
 		if (hash.ContainsKey(key)) {
 			return (T)hash[key];
 		} else {
-			return (T)defaultValue;
+			return defaultValue;
 		}
 	}
 	
@@ -128,7 +128,7 @@ public static class Utils
 						finalvalue = f;
 					}
 				}
-				finalLine[(object)header[i]] = finalvalue;
+				finalLine[header[i]] = finalvalue;
 			}
 			result.Add(finalLine);
 		}
@@ -239,16 +239,13 @@ public static class Utils
 		// device's time zone.
 		System.DateTime time1970 = new System.DateTime(1970, 1, 1, 0, 0, 0, 0);
 		System.DateTime dt = time1970.AddSeconds(seconds);
-		System.DateTime dt_zone = dt.ToLocalTime();
-		
-		return dt_zone;
+		return dt.ToLocalTime();
 	}
 
 	public static System.DateTime localSecondsToDate (double seconds)
 	{
 		System.DateTime localTIme1970 = new System.DateTime (1970, 1, 1, 0, 0, 0, 0);
-		System.DateTime dt = localTIme1970.AddSeconds (seconds);
-		return dt;
+		return localTIme1970.AddSeconds (seconds);
 	}
 
 	/// <summary>
@@ -259,9 +256,7 @@ public static class Utils
 		System.DateTime time1970 = new System.DateTime(1970, 1, 1, 0, 0, 0, 0);
 		// The input here is in milliseconds, not seconds.
 		System.DateTime dt = time1970.AddMilliseconds (timestamp);
-		System.DateTime dt_zone = dt.ToLocalTime();
-		
-		return dt_zone;
+		return dt.ToLocalTime();
 	}
 	
 	/// <summary>
@@ -272,8 +267,7 @@ public static class Utils
 		System.DateTime d1970 = new System.DateTime(1970, 1, 1, 0, 0, 0, 0);
 		// Subtraction ignores Kind, so DateTime.Now gives local-clock seconds; read it back with
 		// localSecondsToDate, not utcSecondsToDate.
-		double ms = (date - d1970).TotalSeconds;
-		return ms;
+		return (date - d1970).TotalSeconds;
 	}
 	
 	public static List<int> jsonDataToIntList(JsonData data)
@@ -439,22 +433,19 @@ public static class Utils
 	public static int leftTimeToDiamond(long leftTime)
 	{
 		// Rounds up: 31 seconds left costs 2, 30 costs 1, 0 costs 0.
-		int diamond = Mathf.CeilToInt(leftTime / 30f);
-		return diamond;
+		return Mathf.CeilToInt(leftTime / 30f);
 	}
 	
 	public static long coinToDiamond(long coin)
 	{
 		// Float division loses precision for very large amounts, and CeilToInt limits the result
 		// to the int range.
-		long diamond = Mathf.CeilToInt(coin / 1200f);
-		return diamond;
+		return Mathf.CeilToInt(coin / 1200f);
 	}
 
 	public static long coinToCube(long coin)
 	{
-		long cube = Mathf.CeilToInt(coin / 600f);
-		return cube;
+		return Mathf.CeilToInt(coin / 600f);
 	}
 
 	public static void propertyCopy(object src, object dst)
