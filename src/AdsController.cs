@@ -137,8 +137,8 @@ public class AdsController : MonoBehaviour {
 			return false;
 		}
 
-		AndroidJavaObject obj = Android_getOneWayAdsBridge(); 
-		obj.Call("showAds", Android_getCurrentActivity(), "1");
+		AndroidJavaObject bridge = Android_getOneWayAdsBridge(); 
+		bridge.Call("showAds", Android_getCurrentActivity(), "1");
 
 		oneWayReady = false;
 
@@ -160,8 +160,7 @@ public class AdsController : MonoBehaviour {
 
 	private AndroidJavaObject Android_getOneWayAdsBridge() {
         AndroidJavaClass onewayAds = new AndroidJavaClass("com.elronia.onewayads.OneWayAdsBridge"); 
-        AndroidJavaObject obj = onewayAds.CallStatic<AndroidJavaObject>("getInstance"); 
-        return obj;
+        return onewayAds.CallStatic<AndroidJavaObject>("getInstance");
 	}
 
 	private void Android_onOneWayAdsReady(string placement) {

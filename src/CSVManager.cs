@@ -64,14 +64,14 @@ public class CSVManager<T> where T : class, new()
 
 	public int getId(int idx)
 	{
-		var iD = 0;
+		var id = 0;
 		// Negative idx is not guarded; past the end returns 0.
 		if (idx < getDataNum())
 		{
 			var item = dataList[idx];
-			iD = item.intForKey(keyDataId);
+			id = item.intForKey(keyDataId);
 		}
-		return iD;
+		return id;
 	}
 
 	public string getName(int dataId)

@@ -288,24 +288,24 @@ public class EquipmentSceneController : MonoBehaviour {
 	}
 
 	private PlayerEquipmentItem getPlayerEquipmentItemBySlot(kEquipSlot equipSlot) {
-		GameObject obj = null;
+		GameObject equipObj = null;
 		switch(equipSlot) {
 			case kEquipSlot.head:
-				obj = playerHeadEquip;
+				equipObj = playerHeadEquip;
 				break;
 			case kEquipSlot.body:
-				obj = playerBodyEquip;
+				equipObj = playerBodyEquip;
 				break;
 			case kEquipSlot.hand:
-				obj = playerHandEquip;
+				equipObj = playerHandEquip;
 				break;
 			case kEquipSlot.shoe:
-				obj = playerShoeEquip;
+				equipObj = playerShoeEquip;
 				break;
 			default:
 				return null;
 		}
 
-		return obj.GetComponent<PlayerEquipmentItem>();
+		return equipObj.GetComponent<PlayerEquipmentItem>();
 	}
 }

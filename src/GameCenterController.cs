@@ -57,7 +57,7 @@ public class GameCenterController {
         }
     }
 
-    public void reportHighCombo(int bestTime)
+    public void reportHighCombo(int highCombo)
     {
         if (!isValid()) return;
         if (!Social.localUser.authenticated)

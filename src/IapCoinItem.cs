@@ -78,8 +78,8 @@ public class IapCoinItem : MonoBehaviour {
 	        IapController.current.buyProduct(productId);
 		}
 
-        string evetStr = string.Format("{0}_{1}", "iapCoinStart", coinId);
-        ReYunSDKController.current.trackEvent(evetStr);
+        string eventStr = string.Format("{0}_{1}", "iapCoinStart", coinId);
+        ReYunSDKController.current.trackEvent(eventStr);
     }
 
     private void didRecvNotify_iapResult(Notification noti) {

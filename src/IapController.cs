@@ -206,16 +206,15 @@ public class IapController : MonoBehaviour, IStoreListener
     public static void processPruchaseResultForUserData(string productId)
     {
         string subId = getSubId(productId);
-        int numGem = Convert.ToInt32(subId);
-        int coinAdded = CSVManager<IapCoinManager>.sharedManager().getCoinReward(numGem);
+        int coinId = Convert.ToInt32(subId);
+        int coinAdded = CSVManager<IapCoinManager>.sharedManager().getCoinReward(coinId);
         UserData.current.coin += coinAdded;
         MoneyNode.refresh();
     }
 
     public static string getProductId(string suffix)
     {
-        string productId = string.Format("{0}{1}", kProductIdPrefix, suffix);
-        return productId;
+        return string.Format("{0}{1}", kProductIdPrefix, suffix);
     }
 
     public static string getSubId(string productId)

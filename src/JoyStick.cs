@@ -41,8 +41,8 @@ public class JoyStick : MonoBehaviour {
 
 		// Drag is turned into camera-relative ground directions, so pushing up moves away from the
 		// camera whatever its yaw.
-		var left = Vector3.Cross(Vector3.up, Camera.main.transform.forward).normalized;
-		movePos += left * dragPos.x / dragMax;
+		var right = Vector3.Cross(Vector3.up, Camera.main.transform.forward).normalized;
+		movePos += right * dragPos.x / dragMax;
 
 		var forward = Vector3.Cross(Camera.main.transform.right, Vector3.up).normalized;
 		movePos += forward * dragPos.y / dragMax;

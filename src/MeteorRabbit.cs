@@ -30,7 +30,7 @@ public class MeteorRabbit : MonoBehaviour
         // 3, and so on. From the sixth wave on the wait stays at 5 s, and the wave grows by one
         // each time.
         float interval = 120f;
-        int num = 1;
+        int waveSize = 1;
 
         while (MainSceneController.current.isGaming)
         {
@@ -38,7 +38,7 @@ public class MeteorRabbit : MonoBehaviour
             yield return new WaitForSeconds(interval);
 
             // create meteor
-            for (int i = 0; i < num; ++i)
+            for (int i = 0; i < waveSize; ++i)
             {
                 createMeteor();
 
@@ -51,7 +51,7 @@ public class MeteorRabbit : MonoBehaviour
             {
                 interval = 5f;
             }
-            num++;
+            waveSize++;
         }
     }
 

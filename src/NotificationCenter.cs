@@ -73,8 +73,8 @@ public class NotificationCenter
 			// group as it is at that time. A handler must not add or remove observers for this
 			// name, because the dictionary is being enumerated.
 			Loom.QueueOnMainThread(delegate() {
-				foreach (NotifyEventHandler scPair in notiGrp.scPairs.Values) { 
-					scPair(noti); 
+				foreach (NotifyEventHandler handler in notiGrp.scPairs.Values) { 
+					handler(noti); 
 				} 
 			});
 		} 

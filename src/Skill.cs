@@ -51,18 +51,18 @@ public class Skill : MonoBehaviour
 
     protected void showEffect(bool followSkill)
     {
-        GameObject effectObj = CommonUI.loadPrefabFromAssetBundle("Effects", effectName);
-        if (effectObj != null) {
-            GameObject obj = Instantiate(effectObj) as GameObject;
-            CommonUI.addChild(gameObject, obj);
+        GameObject prefab = CommonUI.loadPrefabFromAssetBundle("Effects", effectName);
+        if (prefab != null) {
+            GameObject effect = Instantiate(prefab);
+            CommonUI.addChild(gameObject, effect);
             // When not following, the effect is detached and stays where it spawned while the
             // skill moves on.
             if (!followSkill) {
-                obj.transform.parent = null;
+                effect.transform.parent = null;
             }
             // A duration of zero or less leaves the effect alive after this call.
             if (effectDuration > 0) {
-                Destroy(obj, effectDuration);
+                Destroy(effect, effectDuration);
             }
         }
     }

@@ -69,9 +69,9 @@ public class Skill_Bolt : Skill
 
             // 为从boltSrc -> hitTrans 之间添加两个闪电
             for (int i = 0; i < 2; i++) {
-                GameObject obj = Instantiate(prefab) as GameObject;
-                CommonUI.addChild(boltSrc.gameObject, obj);
-                LightingBolt bolt = obj.GetComponent<LightingBolt>();
+                GameObject boltObj = Instantiate(prefab);
+                CommonUI.addChild(boltSrc.gameObject, boltObj);
+                LightingBolt bolt = boltObj.GetComponent<LightingBolt>();
                 bolt.target = hitTrans;
                 bolt.interval = 0.04f;
                 bolt.lifeTime = 1;

@@ -45,13 +45,13 @@ public class Skill_Rain : Skill
 
     private void showEffect()
     {
-        GameObject effectObj = CommonUI.loadPrefabFromAssetBundle("Effects", effectName);
-        if (effectObj != null) {
-            GameObject obj = Instantiate(effectObj) as GameObject;
-            CommonUI.addChild(gameObject, obj);
+        GameObject prefab = CommonUI.loadPrefabFromAssetBundle("Effects", effectName);
+        if (prefab != null) {
+            GameObject effect = Instantiate(prefab);
+            CommonUI.addChild(gameObject, effect);
             // Effects are always detached and given effectDuration, unlike the base version.
-            obj.transform.parent = null;
-            Destroy(obj, effectDuration);
+            effect.transform.parent = null;
+            Destroy(effect, effectDuration);
         }
     }
 
@@ -64,7 +64,7 @@ public class Skill_Rain : Skill
          Vector3 pos = t.position;
          pos.y = 0;
          pos += fwd.normalized * far;
-         base.transform.position = pos;
+         transform.position = pos;
 
          showEffect();
 

@@ -21,16 +21,16 @@ public class SkinItem : MonoBehaviour
          
         skinSp.spriteName = info.skinId.ToString();
         if (info.skinId == UserData.current.skinInUse) {
-            UICenterOnChild child = GetComponentInParent<UICenterOnChild>();
-            if (child != null) {
-                float springStrength = child.springStrength;
+            UICenterOnChild centerOnChild = GetComponentInParent<UICenterOnChild>();
+            if (centerOnChild != null) {
+                float springStrength = centerOnChild.springStrength;
                 // Maximum spring strength makes the centring snap instantly; the old strength is
                 // restored afterwards.
-                child.springStrength = float.MaxValue;
+                centerOnChild.springStrength = float.MaxValue;
 
-                child.CenterOn(transform);
+                centerOnChild.CenterOn(transform);
 
-                child.springStrength = springStrength;
+                centerOnChild.springStrength = springStrength;
             }
         }
         StartCoroutine(showEntryEffect());

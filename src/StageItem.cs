@@ -21,15 +21,15 @@ public class StageItem : MonoBehaviour
          
 		stageSp.spriteName = info.stageId.ToString();
 		if (info.stageId == UserData.current.stageInUse) {
-			UICenterOnChild child = GetComponentInParent<UICenterOnChild>();
-			if (child != null) {
-				float springStrength = child.springStrength;
+			UICenterOnChild centerOnChild = GetComponentInParent<UICenterOnChild>();
+			if (centerOnChild != null) {
+				float springStrength = centerOnChild.springStrength;
 				// Maximum spring makes the centring instant; the old strength is restored after.
-				child.springStrength = float.MaxValue;
+				centerOnChild.springStrength = float.MaxValue;
 
-				child.CenterOn(transform);
+				centerOnChild.CenterOn(transform);
 
-				child.springStrength = springStrength;
+				centerOnChild.springStrength = springStrength;
 			}
 		}
         StartCoroutine(showEntryEffect());

@@ -55,17 +55,17 @@ public class VictoryPoint : MonoBehaviour
 			else
 			{
 				// check all generators were turned on
-				var canWin = true;
+				var allTurnedOn = true;
 				// An empty generator list counts as all turned on, opening the door at once.
 				foreach (var generator in ctrl.generators)
 				{
 					if (!generator.isTurnedOn())
 					{
-						canWin = false;
+						allTurnedOn = false;
 						break;
 					}
 				}
-				if (canWin)
+				if (allTurnedOn)
 				{
 					openDoor();
 					this.canWin = true;

@@ -57,8 +57,8 @@ namespace AssemblyCSharp
 		    AndroidJavaClass clazz = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
 		    AndroidJavaObject activity = clazz.GetStatic<AndroidJavaObject> ("currentActivity");
 		    AndroidJavaClass entryActivityClazz = new AndroidJavaClass (entryActivityClassDefinition); 
-		    PayUnityCallback obj = new PayUnityCallback ();
-		    entryActivityClazz.CallStatic ("setPayCallback", obj);
+		    PayUnityCallback payCallback = new PayUnityCallback ();
+		    entryActivityClazz.CallStatic ("setPayCallback", payCallback);
 		    entryActivityClazz.CallStatic ("pay", payData);
 	    }
 
